@@ -1,0 +1,29 @@
+using UnityEngine;
+
+namespace Borealis
+{
+    /// <summary>
+    /// Mutes ambient sound while a Player-tagged collider is inside, and restarts the manager's
+    /// AmbientClip when it leaves.
+    /// </summary>
+    public class IndoorTrigger : MonoBehaviour
+    {
+        public AmbientSoundManager ambientManager;
+        private void OnTriggerEnter(Collider other)
+        {
+            // check for agent
+            if (other.CompareTag("Player"))
+            {
+                ambientManager.StopAmbient();
+            }
+        }
+        private void OnTriggerExit(Collider other)
+        {
+            // check for agent
+            if (other.CompareTag("Player"))
+            {
+                ambientManager.PlayAmbientClip(ambientManager.AmbientClip);
+            }
+        }
+    }
+}
