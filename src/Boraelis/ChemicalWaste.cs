@@ -10,7 +10,7 @@ namespace Boraelis
         public AudioClip puddleSound1;
 
         //Knocks the player back when their footstep object enters the puddle.
-        private void OnTriggerEnter(Collider other)
+        public override void OnTriggerEnter(Collider other)
         {
             // Only the footstep object counts, so other parts of the player entering the puddle do
             // not knock it back.

@@ -176,7 +176,7 @@ namespace Borealis
             return "Unknown";
         }
         
-        private void OnCollisionEnter(Collider collider)
+        public override void OnCollisionEnter(Collider collider)
         {
             // The drop sound plays only on the first collision after a drop.
             if (wasDropped == true)

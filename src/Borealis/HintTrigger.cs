@@ -9,7 +9,7 @@ namespace Borealis
         private bool hasPlayed = false;
 
         //Plays the hint once when the player walks into the trigger.
-        private void OnTriggerEnter(Collider other)
+        public override void OnTriggerEnter(Collider other)
         {
             // hasPlayed is set when the line plays, so each trigger plays its hint at most once.
             if (other.CompareTag("Player") && !hasPlayed)

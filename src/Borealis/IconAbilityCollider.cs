@@ -24,7 +24,7 @@ public class IconAbilityCollider : Borealis.MonoBehaviour
         StopTimerTrack = StopTimer;
     }
 
-    public override void OnTriggerEnter(UnityEngine.Collider other)
+    public override void OnTriggerEnter(Collider other)
     {
         // Only a collider named exactly "Player" counts. Just the child is hidden, so this trigger
         // object stays active.

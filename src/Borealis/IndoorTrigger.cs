@@ -9,7 +9,7 @@ namespace Borealis
     public class IndoorTrigger : MonoBehaviour
     {
         public AmbientSoundManager ambientManager;
-        private void OnTriggerEnter(Collider other)
+        public override void OnTriggerEnter(Collider other)
         {
             // check for agent
             if (other.CompareTag("Player"))
@@ -17,7 +17,7 @@ namespace Borealis
                 ambientManager.StopAmbient();
             }
         }
-        private void OnTriggerExit(Collider other)
+        public override void OnTriggerExit(Collider other)
         {
             // check for agent
             if (other.CompareTag("Player"))

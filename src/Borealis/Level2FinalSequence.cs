@@ -57,7 +57,7 @@ namespace Borealis
         /// Start takes over the audio listener, input, pause, HUD and camera. The final branch of
         /// Update hands all of these back.
         /// </summary>
-        public void Start()
+        public override void Start()
         {
             gameObject.GetComponent<AudioListener>().SetListener();
             lightTimer = lightDelay;
@@ -101,7 +101,7 @@ namespace Borealis
         /// apart, finalHoldTime, the mood view for 8 s, then restore. With the defaults that comes
         /// to about 1.5 + 2.4 + 1.5 + 8 s.
         /// </summary>
-        public void Update()
+        public override void Update()
         {
             if (!lightsStarted) return;
 

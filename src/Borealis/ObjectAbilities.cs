@@ -492,7 +492,7 @@ namespace Borealis
             return false;
         }
         // Collision detection to detect landing
-        private void OnCollisionEnter(Collider collider)
+        public override void OnCollisionEnter(Collider collider)
         {
             if (isFallingFromScale)
             {
