@@ -2,8 +2,8 @@ namespace Borealis
 {
     public class GraphicsSettingsManager : MonoBehaviour {
         /// <summary>
-        /// Index order: 0 FullScreen, 1 Gamma, 2 Back. Confirm treats 1 as back, and Escape sends
-        /// 1.
+        /// Index order: 0 FullScreen, 1 Gamma, 2 Back. Confirm treats 2 as back, and Escape sends
+        /// 2.
         /// </summary>
         GameObject[] menuItems = new GameObject[3];
         int selectedMenu = -1;
@@ -47,11 +47,11 @@ namespace Borealis
             if (Input.GetKeyDown(KeyCode.RightArrow))
                 SetFullscreen(selectedMenu);
             if (Input.GetKeyDown(KeyCode.Return))
-                if (selectedMenu == 1) Confirm(selectedMenu);
+                if (selectedMenu == 2) Confirm(selectedMenu);
             //sliders are handled by mouse events currently...
             if (Input.GetKeyUp(KeyCode.Escape)) {
                 // Escape is read on release and forces the index Confirm treats as back.
-                selectedMenu = 1;
+                selectedMenu = 2;
                 Confirm(selectedMenu);
             }
         }
@@ -105,8 +105,8 @@ namespace Borealis
 
         public void Confirm(int num)
         {
-            // Only index 1 leaves; other values do nothing.
-            if (num == 1)
+            // Only index 2 leaves; other values do nothing.
+            if (num == 2)
             {//back
                 audioSource.PlayOneShot(CancelAudio);
                 selectedMenu = -1;
