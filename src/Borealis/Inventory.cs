@@ -427,7 +427,7 @@ namespace Borealis
             {
                 // Initialize grabObject only if script exists on game object and if slot has a game object
                 GrabObject tempGrabObject = inventorySlots[currentSlotIndex].GetComponent<GrabObject>();
-                tempGrabObject = grabObject;
+                grabObject = tempGrabObject;
                 pickUpObjects.SetGrabObject(tempGrabObject);
                 // Set object to active before positioned on player
                 inventorySlots[currentSlotIndex].SetActive(true);

@@ -106,8 +106,8 @@ namespace Borealis
         public bool deathSequenceActive = false;
 
         /// <summary>
-        /// Switches back to third person and blocks pausing until the fade-out ends. Calling it
-        /// mid-sequence restarts from the wait phase with timer 0.
+        /// Switches back to third person and blocks pausing until the fade-out ends. Calls while a
+        /// sequence runs are ignored.
         /// </summary>
         public void StartDeathSequence()
         {
@@ -118,6 +118,7 @@ namespace Borealis
             {
                 rc.ToggleView();
             }
+            deathSequenceActive = true;
             isAnimating = true;
             isFadingIn = false;
             isHolding = false;
@@ -187,6 +188,7 @@ namespace Borealis
                 if (timer >= fadeOutTime)
                 {
                     isFadingOut = false;
+                    deathSequenceActive = false;
                     GlobalSettings.canPause = true;
                 }
             }
