@@ -182,9 +182,8 @@ namespace Borealis
                 switch (prompt)
                 { 
                     case ObjectivePrompt.LevelOne_Msg_NumberOfPuzzlePiece:
-                        // The count may reach 4 while the text shows a total of 3, so it can read
-                        // "(4/3)".
-                        if (Objective == 1 && NumOfPuzzleCollected < 4)
+                        // The count stops at the total of 3 the text shows.
+                        if (Objective == 1 && NumOfPuzzleCollected < 3)
                         {
                             NumOfPuzzleCollected++;
                         }
@@ -197,9 +196,9 @@ namespace Borealis
                         break;
 
                     case ObjectivePrompt.LevelTwo_Msg_NumberOfButton:
-                        // The count may reach 5 against a shown total of 4, and nothing here ever
+                        // The count stops at the total of 4 the text shows, and nothing here ever
                         // lowers it.
-                        if (Objective == 1 && NumOfPowerSwitch < 5)
+                        if (Objective == 1 && NumOfPowerSwitch < 4)
                         {
                             NumOfPowerSwitch++;
                         }
