@@ -62,8 +62,7 @@ namespace Borealis
 				if (direction.sqrMagnitude > 1e-6f)
 				{
 					Quaternion toRot = Quaternion.LookRotation(direction.normalized, Vector3.up);
-					// Multiplied by Rad2Deg, so eulerAngles is expected in radians here.
-					gameobject.GetComponent<Transform>().rotation = toRot.eulerAngles * Mathf.Rad2Deg;
+					gameobject.GetComponent<Transform>().rotation = toRot.eulerAngles;
 				}
 
 				// Stop Gnome movement

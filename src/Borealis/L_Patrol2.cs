@@ -155,8 +155,8 @@ namespace Borealis
 
                         gameobject.GetComponent<EnemyStorage>().SetAnimation("patrol");
 
-                        // Footstep and rat sounds update only when canPause is false.
-                        if (!GlobalSettings.canPause)
+                        // Footstep and rat sounds update only in play, while canPause is true.
+                        if (GlobalSettings.canPause)
                         {
                             gameobject.GetComponent<EnemyStorage>().audioForFootsteps.AudioUpdate();
                             RatSoundManager.UpdateRatSound(gameobject.InstanceID, distanceT, dt, gameobject.GetComponent<EnemyStorage>(), "Patrol");
