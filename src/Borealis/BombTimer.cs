@@ -148,7 +148,7 @@ namespace Borealis
             }
 
             //temporarily used to control the game over system?
-            if (GameOverUI.activeSelf) //check its running
+            if (GameOverUI.activeSelf || state) //check the game over screen or its confirm menu is up
             {
                 if (!state) //and state is false
                 {
