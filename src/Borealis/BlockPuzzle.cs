@@ -295,7 +295,7 @@ namespace Borealis
 
         public bool CheckIfPuzzleCompleted()
         {
-            return isPuzzleCompleted;
+            return isblock1Correct && isblock2Correct && isblock3Correct;
         }
 
     }

@@ -27,6 +27,8 @@ namespace Borealis
 
         public SFXManager sfxManager;
 
+        private IEnumerator fade;
+
         public override void Start()
         {
             if (hintOverlay == null)
@@ -43,17 +45,26 @@ namespace Borealis
             hintOverlay.gameObject.SetActive(false);
         }
 
+        /// <summary>
+        /// Steps the running fade once a frame.
+        /// </summary>
+        public override void Update()
+        {
+            if (fade != null && !fade.MoveNext()) fade = null;
+        }
+
         public void FadeIn()
         {
             hintOverlay.sprite = hintSprite;
             hintOverlay.gameObject.SetActive(true);
-            hintOverlay.gameObject.SetActive(false);
+            fade = FadeImage(1f);
             sfxManager?.PlaySFX(hintShowClip);
         }
 
         public void FadeOut()
         {
             hintOverlay.sprite = hintSprite;
+            fade = FadeImage(0f);
             sfxManager?.PlaySFX(hintHideClip);
         }
 

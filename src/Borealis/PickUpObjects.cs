@@ -450,6 +450,13 @@ namespace Borealis
             // in range. A pending interact flag swallows one press.
             if (Input.GetKeyDown(KeyCode.E) && !rc.isControllerActive())
             {
+                // E on a hint in range shows its picture, and E again hides it.
+                if (hintObject != null && (hintObject.isImageActive() || (objectInRange && prompts == MessagePrompt.Hint)))
+                {
+                    if (hintObject.isImageActive()) hintObject.FadeOut();
+                    else hintObject.FadeIn();
+                    return;
+                }
                 if (!placeInRange)
                 {
                     Debug.Log("E is pressed and grabbing the object");
@@ -489,6 +496,7 @@ namespace Borealis
             else if (Input.GetMouseDown(0) && dragObjInRange)
             {
                 dragObject.StopPushingOrPulling();
+                isDragging = false;
                 pc.DisablePlayerMovement(false);
                 tempOffMsg = false;
             }
