@@ -109,20 +109,25 @@ namespace Borealis
             AnimateSwitch();
         }
 
-        // This functiono is to store a key item
+        // This functiono is to store a key item; one key is held at a time, named after its object
         public bool StoreKey(GameObject keyObject)
         {
-            return false;
+            if (keyItem != null)
+                return false;
+            keyItem = new KeyItem(keyObject.name);
+            UpdateObjectiveUIImage(keyItem.keyName);
+            return true;
         }
 
         // Check if inventory has a specific key
         public bool HasKey(string keyName)
         {
-            return false;
+            return keyItem != null && keyItem.keyName == keyName;
         }
 
         public void UseKey()
         {
+            keyItem = null;
             ResetObjectiveUIImage(); // Call to uopdate image
         }
 
