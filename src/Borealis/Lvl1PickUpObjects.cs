@@ -13,6 +13,7 @@ namespace Borealis
 
         [Header("LEVEL 1 SCRIPTS")]
         public BlockPuzzle blockPuzzle;
+        public BalloonPuzzle balloonPuzzle;
 
         [Header("Placing position [LEVEL 1]")]
         public GameObject PlaceArea1, PlaceArea2, PlaceArea3;
@@ -548,6 +549,10 @@ namespace Borealis
                         pickUp.ResetNumberOfPuzzlePiece();
 
                     }
+                }
+                else if (pickUp.GetGrabObject().name.Contains("Balloon"))
+                {
+                    balloonPuzzle.PlaceBalloon(pickUp.GetGrabObject().gameObject, pickUp.GetPlaceObject().gameObject);
                 }
                 pickUp.SetGrabObject(null);
                 pickUp.SetPlaceInRange(false);

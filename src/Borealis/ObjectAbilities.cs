@@ -368,6 +368,22 @@ namespace Borealis
                     }
 
                     break;
+                case "SmallBalloon":
+                    if (key == "Q")
+                    {
+                        ChangeToBigBalloon();
+                        transform.UpdateScale();
+                        return true;
+                    }
+                    break;
+                case "BigBalloon":
+                    if (key == "E")
+                    {
+                        ChangeToSmallBalloon();
+                        transform.UpdateScale();
+                        return true;
+                    }
+                    break;
                 case "Brittle":
                     if (key == "E")
                     {
@@ -427,6 +443,7 @@ namespace Borealis
         {
             Debug.Log("Changing SmallBalloon to BigBalloon...");
             objectTag = "BigBalloon";
+            gameObject.name = "BigBalloon";
             transform.localScale = new Vector3(5, 5, 5);
         }
 
@@ -434,6 +451,7 @@ namespace Borealis
         {
             Debug.Log("Changing BigBalloon to SmallBalloon...");
             objectTag = "SmallBalloon";
+            gameObject.name = "SmallBalloon";
             transform.localScale = new Vector3(3, 3, 3);
         }
         /// <summary>
