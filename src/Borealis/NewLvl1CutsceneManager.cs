@@ -1400,7 +1400,10 @@ namespace Borealis
 				if (!skipFadeStarted)
 				{
 					// The level is switched back on in Fade() once the screen is fully black, not
-					// here, so the player never sees the puzzle items pop in.
+					// here, so the player never sees the puzzle items pop in. A fade from shots 15
+					// and 16 that is past its fade-in would never get there, so it starts anew.
+					if (!isFadeIn)
+						isFading = false;
 					StartFade();
 
 					SkipText.SetActive(false);
