@@ -1,3 +1,4 @@
+using System.Reflection;
 using Borealis;
 using Xunit;
 
@@ -35,5 +36,53 @@ public abstract class Frames
         made.name = name;
         made.transform.parent = parent;
         return made;
+    }
+
+    /// <summary>
+    /// Does what a scene's inspector does for the fields a test leaves empty: each engine object
+    /// or asset field gets a blank placeholder, each GameObject one that holds the usual render and
+    /// sound components. Fields holding the game's own scripts are left to the test.
+    /// </summary>
+    protected static T Fill<T>(T script) where T : MonoBehaviour
+    {
+        for (var type = script.GetType(); type != typeof(MonoBehaviour); type = type.BaseType)
+        {
+            foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            {
+                if (field.GetValue(script) != null || !(field.IsPublic || field.IsDefined(typeof(SerializeFieldAttribute)))) continue;
+                object value = Placeholder(field.FieldType, field.Name);
+                if (value != null) field.SetValue(script, value);
+            }
+        }
+        return script;
+    }
+
+    static object Placeholder(System.Type type, string name)
+    {
+        if (type == typeof(AudioClip)) return new AudioClip();
+        if (type == typeof(Sprite)) return new Sprite();
+        if (type == typeof(Material)) return new Material();
+        if (type == typeof(Animation)) return new Animation(0);
+        if (type == typeof(GameObject)) return Art(name);
+        if (type == typeof(Transform)) return Art(name).transform;
+        if (type.Assembly != typeof(Engine).Assembly || !typeof(Component).IsAssignableFrom(type)
+            || typeof(Collider).IsAssignableFrom(type) || type == typeof(CharacterController)) return null;
+        GameObject holder = Art(name);
+        return typeof(GameObject).GetMethod("GetComponent").MakeGenericMethod(type).Invoke(holder, null)
+            ?? typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(type).Invoke(holder, null);
+    }
+
+    static GameObject Art(string name)
+    {
+        GameObject art = Make(name);
+        art.AddComponent<SpriteRenderer>();
+        art.AddComponent<Animator>();
+        art.AddComponent<AudioSource>();
+        art.AddComponent<MeshRenderer>().material = new Material();
+        art.AddComponent<Text>();
+        art.AddComponent<ParticleSystem>();
+        art.AddComponent<Rigidbody>();
+        art.AddComponent<UIAnimator>();
+        return art;
     }
 }
