@@ -61,7 +61,7 @@ public class PickUpTests : PlayerRig
     }
 
     /// <summary>Puts the object where the player's aim meets it: along the model's back.</summary>
-    static void InFront(GameObject target) => target.transform.position = new Vector3(0, 0.5f, -2);
+    static void InFront(GameObject target) => target.transform.position = new Vector3(0, 0.5f, -1.5f - target.transform.scale.z / 2);
 
     /// <summary>A frame for the level script to see what is aimed at, and one for the prompt to follow.</summary>
     static void Look()
@@ -290,5 +290,70 @@ public class PickUpTests : PlayerRig
         player.transform.position = new Vector3(3, 0, 0);
         Engine.Step(Dt);
         Assert.Equal(new Vector3(3, 0.5f, -2), cart.transform.position);
+    }
+
+    BalloonPuzzle Balloons()
+    {
+        var balloons = Make("BalloonPuzzle").AddComponent<BalloonPuzzle>();
+        balloons.sfxManager = sfx;
+        balloons.balloonSlot1 = level.PlaceArea1.transform;
+        balloons.balloonSlot2 = level.PlaceArea2.transform;
+        GameObject[] all = new GameObject[5];
+        for (int i = 0; i < 5; i++)
+        {
+            all[i] = Block("Balloon0" + (i + 1), new Vector3(100 + 10 * i, 0, 0));
+            all[i].AddComponent<MeshRenderer>();
+            Fill(all[i].AddComponent<ObjectAbilities>()).rc = phone;
+        }
+        balloons.Balloon01 = all[0];
+        balloons.Balloon02 = all[1];
+        balloons.Balloon03 = all[2];
+        balloons.Balloon04 = all[3];
+        balloons.Balloon05 = all[4];
+        Fill(balloons);
+        level.balloonPuzzle = balloons;
+        Engine.Step(Dt);
+        return balloons;
+    }
+
+    [Fact]
+    public void TheBigBlueAndSmallYellowBalloonsOpenTheCrystalCase()
+    {
+        BalloonPuzzle balloons = Balloons();
+        GameObject blue = balloons.Balloon01, yellow = balloons.Balloon02;
+        Assert.Same(balloons.BlueMaterial, blue.GetComponent<MeshRenderer>().material);
+        Assert.Same(balloons.YellowMaterial, yellow.GetComponent<MeshRenderer>().material);
+        Assert.Equal("SmallBalloon", blue.name);
+        var spots = new[] { blue, yellow, balloons.Balloon03, balloons.Balloon04, balloons.Balloon05 }.Select(b => b.transform.position.x).OrderBy(x => x);
+        Assert.Equal(new[] { 100f, 110f, 120f, 130f, 140f }, spots);
+
+        Assert.False(blue.GetComponent<ObjectAbilities>().PerformAbility("E"));
+        Assert.True(blue.GetComponent<ObjectAbilities>().PerformAbility("Q"));
+        Assert.Equal("BigBalloon", blue.name);
+        Assert.Equal(new Vector3(5, 5, 5), blue.transform.localScale);
+
+        Place(blue, level.PlaceArea1);
+        Assert.Same(balloons.YellowMaterial, balloons.Slab.GetComponent<MeshRenderer>().material);
+        Place(yellow, level.PlaceArea2);
+        Assert.Same(balloons.GreenMaterial, balloons.Slab.GetComponent<MeshRenderer>().material);
+        Assert.False(balloons.Chains.activeSelf);
+        Engine.Run(13f);
+        Assert.Equal(8f, balloons.Lid.transform.position.y, 2);
+        Assert.Equal(-7.25f, balloons.Crystal.transform.position.y, 2);
+        Assert.Contains(balloons.LevelComplete, sfx.sfxSource.played.Select(p => p.clip));
+    }
+
+    [Fact]
+    public void TwoWrongBalloonsFlashTheSlabRedAndReshuffle()
+    {
+        BalloonPuzzle balloons = Balloons();
+        Place(balloons.Balloon01, level.PlaceArea1);
+        Place(balloons.Balloon02, level.PlaceArea2);
+        Assert.Same(balloons.RedMaterial, balloons.Slab.GetComponent<MeshRenderer>().material);
+        Assert.Contains(balloons.incorrectFeedbackClip, sfx.sfxSource.played.Select(p => p.clip));
+        Assert.True(balloons.Chains.activeSelf);
+        Assert.InRange(balloons.Balloon01.transform.position.x, 100f, 140f);
+        Engine.Run(2.1f);
+        Assert.Same(balloons.WhiteMaterial, balloons.Slab.GetComponent<MeshRenderer>().material);
     }
 }
