@@ -243,7 +243,7 @@ public class PickUpTests : PlayerRig
         board.AddComponent<Collider>();
         board.AddComponent<OutLine>();
         var hint = Fill(board.AddComponent<Hint>());
-        var overlay = (SpriteRenderer)typeof(Hint).GetField("hintOverlay", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(hint);
+        var overlay = Get<SpriteRenderer>(hint, "hintOverlay");
         InFront(board);
         Look();
         Assert.Equal("Press 'E' To view Object", ui.grabMessageText.text);
