@@ -356,4 +356,28 @@ public class PickUpTests : PlayerRig
         Engine.Run(2.1f);
         Assert.Same(balloons.WhiteMaterial, balloons.Slab.GetComponent<MeshRenderer>().material);
     }
+
+    [Fact]
+    public void EOnTheCrystalRunsTheRewardAndOpensTheDoor()
+    {
+        GameObject crystal = Make("Crystal_BtmLeft");
+        crystal.layer = 14;
+        crystal.AddComponent<Collider>();
+        crystal.AddComponent<OutLine>();
+        var reward = Fill(crystal.AddComponent<ObjectiveEvent>());
+        reward.sfxManager = sfx;
+        InFront(crystal);
+        Look();
+        Assert.Equal("Press 'E' to Obtain Item", ui.grabMessageText.text);
+
+        Engine.Step(Dt, KeyCode.E);
+        Assert.True(GlobalSettings.IsPlayerMovementDisable);
+        Assert.False(GlobalSettings.canPause);
+        Assert.Equal(-1000f, crystal.transform.position.x);
+        Engine.Run(20f);
+        Assert.False(GlobalSettings.IsPlayerMovementDisable);
+        Assert.True(GlobalSettings.canPause);
+        Assert.Equal(-90f, level.level1Door.transform.localRotation.y, 1);
+        Assert.Contains(reward.goalAchievedClip, sfx.sfxSource.played.Select(p => p.clip));
+    }
 }
