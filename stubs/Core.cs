@@ -53,16 +53,23 @@ namespace Borealis
         {
         }
 
-        public GameObject(ulong id)
+        public GameObject(ulong id) : this(id, true)
+        {
+        }
+
+        GameObject(ulong id, bool inScene)
         {
             this.id = id;
             name = "GameObject";
             transform = AddComponent<Transform>();
-            Engine.objects.Add(this);
+            if (inScene) Engine.objects.Add(this);
         }
 
+        /// <summary>The handle a transform with no parent answers: InstanceID 0, not in the scene.</summary>
+        internal static readonly GameObject none = new GameObject(0, false);
+
         /// <summary>Active itself and under active parents.</summary>
-        public bool activeInHierarchy => activeSelf && (transform.parent is null || transform.parent.activeInHierarchy);
+        public bool activeInHierarchy => activeSelf && (transform.Parent is null || transform.Parent.gameObject.activeInHierarchy);
 
         public void SetActive(bool value)
         {

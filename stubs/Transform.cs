@@ -7,9 +7,16 @@ namespace Borealis
         public Vector3 localPosition;
         public Vector3 localRotation;
         public Vector3 localScale = new Vector3(1, 1, 1);
-        public GameObject parent;
+        GameObject parentObject;
 
-        Transform Parent => parent?.transform;
+        /// <summary>The parent; an object with none answers a handle whose InstanceID is 0.</summary>
+        public GameObject parent
+        {
+            get { return parentObject ?? GameObject.none; }
+            set { parentObject = value is null || value.InstanceID == 0 ? null : value; }
+        }
+
+        internal Transform Parent => parentObject?.transform;
 
         public Vector3 position
         {
