@@ -182,8 +182,8 @@ namespace Borealis
 
                         bombSFX.PlayOneShot(ConfirmAudio); //play the confirm audio
                     }
-                    // Escape is read on key up here but on key down in the confirm branch, so one
-                    // press does not open the menu and cancel it in the same frame.
+                    // Escape is read on key up here and in the confirm branch, so the release of
+                    // the press that closes the menu does not open it again.
                     if(Input.GetKeyUp(KeyCode.ESCAPE)) //when you let go of escape
                     {
                         state = true; //use confirmation menu
@@ -207,7 +207,7 @@ namespace Borealis
                     {
                         if (selectedMenu != -1) Confirm(selectedMenu); //Confirm based on what was selected, only when something is selected
                     }
-                    if(Input.GetKeyDown(KeyCode.ESCAPE)) //used for keyboard input
+                    if(Input.GetKeyUp(KeyCode.ESCAPE)) //used for keyboard input
                     {
                         // Escape in the confirm menu always picks 1, which returns to the game
                         // over screen.
