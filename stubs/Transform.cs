@@ -41,7 +41,8 @@ namespace Borealis
             set { localScale = Parent is null ? value : Vector3.Divide(value, Parent.scale); }
         }
 
-        public Vector3 forward => WorldRotation() * new Vector3(0, 0, 1);
+        /// <summary>Right-handed: forward is -Z and right +X, so a yaw that points +Z at a target leaves -forward facing it.</summary>
+        public Vector3 forward => WorldRotation() * new Vector3(0, 0, -1);
         public Vector3 right => WorldRotation() * new Vector3(1, 0, 0);
 
         /// <summary>The world scale is worked out when read, so there is nothing to refresh.</summary>

@@ -62,7 +62,7 @@ public class Level2Tests : PlayerRig
         crystal.AddComponent<OutLine>();
         var reward = Fill(crystal.AddComponent<ObjectiveEvent>());
         reward.sfxManager = sfx;
-        crystal.transform.position = new Vector3(0, 1.5f, -2f);
+        crystal.transform.position = new Vector3(0, 1.5f, 2f);
         Engine.Step(Dt);
         Engine.Step(Dt, KeyCode.E);
         Assert.True(level.hasCrystalBeenCollected);

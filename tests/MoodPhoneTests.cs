@@ -15,7 +15,7 @@ public class MoodPhoneTests : PlayerRig
         moodSource = Get<AudioSource>(moodAudio, "audioSource");
         Set(phone, "audioManager", moodAudio);
         var camera = Make("PlayerCamera");
-        camera.transform.localPosition = new Vector3(0, 0, 6);
+        camera.transform.localPosition = new Vector3(0, 0, -6);
         var occlusion = camera.AddComponent<CameraOcclusionHandler>();
         occlusion.CamYawPivot = controller.CamYawPivot;
         occlusion.PlayerModel = model;
@@ -39,7 +39,7 @@ public class MoodPhoneTests : PlayerRig
     [Fact]
     public void TabOpensThePhoneAndQOrEWithAClickGrowsOrShrinksABlock()
     {
-        ObjectAbilities block = Thing("SmallBlock", new Vector3(0, 0, 12));
+        ObjectAbilities block = Thing("SmallBlock", new Vector3(0, 0, -12));
         Engine.Step(Dt);
         Press(KeyCode.Tab);
         Assert.True(phone.isControllerActive());
@@ -54,7 +54,7 @@ public class MoodPhoneTests : PlayerRig
         Press(KeyCode.Mouse0);
         Assert.Equal("BigBlock", block.objectTag);
 
-        block.transform.position = new Vector3(0, 0, 20);
+        block.transform.position = new Vector3(0, 0, -20);
         Press(KeyCode.E);
         Press(KeyCode.Mouse0);
         Assert.Equal("SmallBlock", block.objectTag);
@@ -75,7 +75,7 @@ public class MoodPhoneTests : PlayerRig
     [Fact]
     public void BreakingAGlassSphereShowsWhatItHidesAndMendingRestoresIt()
     {
-        ObjectAbilities glass = Thing("Brittle", new Vector3(0, 0, 12));
+        ObjectAbilities glass = Thing("Brittle", new Vector3(0, 0, -12));
         var sphere = glass.gameObject.AddComponent<HideInGlassSphere>();
         sphere.glassSphere = glass;
         sphere.hiddenObject = Make("Treasure");

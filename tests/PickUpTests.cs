@@ -60,8 +60,8 @@ public class PickUpTests : PlayerRig
         return area;
     }
 
-    /// <summary>Puts the object where the player's aim meets it: along the model's back.</summary>
-    static void InFront(GameObject target) => target.transform.position = new Vector3(0, 0.5f, -1.5f - target.transform.scale.z / 2);
+    /// <summary>Puts the object where the player's aim, the model's -forward, meets it.</summary>
+    static void InFront(GameObject target) => target.transform.position = new Vector3(0, 0.5f, 1.5f + target.transform.scale.z / 2);
 
     /// <summary>A frame for the level script to see what is aimed at, and one for the prompt to follow.</summary>
     static void Look()
@@ -93,7 +93,7 @@ public class PickUpTests : PlayerRig
         Assert.Same(player, block.transform.parent);
         Assert.False(block.GetComponent<Collider>().enabled);
         Assert.Same(block.GetComponent<GrabObject>().objectUISprite, inventory.icon1.sprite);
-        Assert.Equal(new Vector3(0, 0, -6), block.transform.localPosition);
+        Assert.Equal(new Vector3(0, 0, 6), block.transform.localPosition);
 
         Press(KeyCode.E);
         Assert.Same(block, inventory.GetCurrentSlotItem());
@@ -270,7 +270,7 @@ public class PickUpTests : PlayerRig
         cart.AddComponent<Collider>();
         cart.AddComponent<OutLine>();
         var drag = cart.AddComponent<PushAndPull>();
-        cart.transform.position = new Vector3(0, 0.5f, -2);
+        cart.transform.position = new Vector3(0, 0.5f, 2);
         Look();
         Assert.Equal("Hold 'LMB' to Drag around", ui.grabMessageText.text);
 
@@ -282,14 +282,12 @@ public class PickUpTests : PlayerRig
             Press(KeyCode.Mouse0);
             Assert.False(drag.isBeingPushedOrPulled);
             Assert.False(GlobalSettings.IsPlayerMovementDisable);
-            player.transform.rotation = Vector3.zero;
-            Look();
         }
 
         Press(KeyCode.Mouse0);
         player.transform.position = new Vector3(3, 0, 0);
         Engine.Step(Dt);
-        Assert.Equal(new Vector3(3, 0.5f, -2), cart.transform.position);
+        Assert.Equal(new Vector3(3, 0.5f, 2), cart.transform.position);
     }
 
     BalloonPuzzle Balloons()

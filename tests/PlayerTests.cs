@@ -23,13 +23,13 @@ public class PlayerTests : PlayerRig
     public void KeysWalkTheWayTheCameraFacesAndTurnTheModel()
     {
         Hold(1f, KeyCode.W);
-        Assert.InRange(player.transform.position.z, 4.8f, 5.2f);
+        Assert.InRange(player.transform.position.z, -5.2f, -4.8f);
         Assert.Same(controller.walkAnimation, controller.animatorComponent.currentAnimation);
 
         controller.CamYawPivot.transform.rotation = new Vector3(0, 90, 0);
         Hold(1f, KeyCode.W);
-        Assert.InRange(player.transform.position.x, 4.8f, 5.2f);
-        Assert.Equal(-90f, model.transform.rotation.y - 360f, 2);
+        Assert.InRange(player.transform.position.x, -5.2f, -4.8f);
+        Assert.Equal(90f, model.transform.rotation.y, 2);
 
         Engine.Step(Dt);
         Engine.Step(Dt);
