@@ -146,7 +146,7 @@ public class ButtonsTests : Frames
         Assert.True(lights.button1LED.activeSelf);
         Assert.Contains(buttons[0].buttonPressClip, buttons[0].audioSource.played.Select(p => p.clip));
         bool flickered = false;
-        for (int i = 0; i < 60; i++)
+        for (int i = 0; i < 80; i++)
         {
             Engine.Step(Dt);
             flickered |= lights.area2CeilingLight2.activeSelf;

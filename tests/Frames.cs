@@ -38,14 +38,15 @@ public abstract class Frames
         return made;
     }
 
-    /// <summary>Reads a serialized field that the script keeps private, as the inspector does.</summary>
+    /// <summary>Reads a serialized field that the script keeps private, as the inspector does (a type's static field for a Type).</summary>
     protected static T Get<T>(object script, string field) => (T)Info(script, field).GetValue(script);
 
     /// <summary>Sets a serialized field that the script keeps private, as the inspector does.</summary>
     protected static void Set(object script, string field, object value) => Info(script, field).SetValue(script, value);
 
-    static FieldInfo Info(object script, string field) =>
-        script.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+    static FieldInfo Info(object script, string field) => script is System.Type type
+        ? type.GetField(field, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
+        : script.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 
     /// <summary>
     /// Does what a scene's inspector does for the fields a test leaves empty: each engine object
