@@ -132,4 +132,160 @@ public class CutsceneTests : PlayerRig
         Assert.Equal("", opening.Subtitle1.text);
         AssertLevelOneIsBack(opening);
     }
+
+    [Fact]
+    public void TheOlderLevelOneOpeningGivesBackTheCameraHudAndMovement()
+    {
+        var opening = Cutscene<Lvl1CutsceneManager>();
+        Engine.Step(Step);
+        Assert.True(GlobalSettings.IsPlayerMovementDisable);
+        Assert.False(opening.HUD.activeSelf);
+        RunUntil(() => !opening.gameObject.activeSelf, 120f);
+        Assert.Same(opening.PlayerCamera, SceneManager.mainCamera);
+        Assert.True(opening.HUD.activeSelf && opening.RatToHide.activeSelf);
+        Assert.False(opening.DrHollow.activeSelf || opening.Door.activeSelf || opening.Rat.activeSelf);
+        Assert.False(GlobalSettings.IsPlayerMovementDisable);
+        Assert.True(Played(opening.audioSource, opening.voiceline4));
+
+        var skipped = Cutscene<Lvl1CutsceneManager>();
+        Engine.Run(3f, Step);
+        Press(KeyCode.Enter);
+        Assert.False(skipped.gameObject.activeSelf);
+        Assert.True(skipped.HUD.activeSelf);
+    }
+
+    [Fact]
+    public void TheLevelTwoOpeningGivesTheLevelBackAndAListenerToAPlayerCameraWithNone()
+    {
+        var opening = Cutscene<Lvl2CutsceneManager>();
+        opening.PlayerCamera = Make("PlayerCamera");
+        Engine.Step(Step);
+        Assert.False(opening.Player.activeSelf);
+        Assert.False(GlobalSettings.canPause);
+        bool subtitled = false;
+        RunUntil(() =>
+        {
+            subtitled |= opening.Subtitle1.text != "";
+            return !opening.gameObject.activeSelf;
+        }, 120f);
+        Assert.True(subtitled);
+        Assert.True(opening.Player.activeSelf && opening.HUD.activeSelf && opening.PurpleDoor.activeSelf);
+        Assert.True(GlobalSettings.canPause);
+        Assert.False(GlobalSettings.IsPlayerMovementDisable);
+        Assert.Same(opening.PlayerCamera, SceneManager.mainCamera);
+        Assert.NotNull(opening.PlayerCamera.GetComponent<AudioListener>());
+        Assert.Same(opening.PlayerCamera.GetComponent<AudioListener>(), AudioListener.current);
+        Assert.Equal(opening.lvl2voiceline, opening.audioSource.played.Last().clip);
+    }
+
+    [Fact]
+    public void EnterSkipsTheLevelTwoOpening()
+    {
+        var opening = Cutscene<Lvl2CutsceneManager>();
+        opening.PlayerCamera.AddComponent<AudioListener>();
+        Engine.Run(4f, Step);
+        Press(KeyCode.Enter);
+        RunUntil(() => !opening.gameObject.activeSelf, 5f);
+        Assert.True(opening.Player.activeSelf);
+        Assert.True(GlobalSettings.canPause);
+    }
+
+    Level3Cutscene LevelThreeOpening()
+    {
+        var opening = Cutscene<Level3Cutscene>();
+        opening.gameObject.AddComponent<AudioSource>();
+        opening.mainCamera.AddComponent<AudioListener>();
+        opening.countdown.SetActive(false);
+        opening.countdown.AddComponent<Text>();
+        Fill(opening.countdown.AddComponent<CountdownTimer>());
+        Engine.Step(Step);
+        Assert.False(GlobalSettings.canPause);
+        Assert.False(opening.PlayerModel.activeSelf);
+        return opening;
+    }
+
+    [Fact]
+    public void TheLevelThreeOpeningEndsOnThePlayerCameraAndStartsTheCountdown()
+    {
+        Level3Cutscene opening = LevelThreeOpening();
+        RunUntil(() => opening.countdown.activeSelf, 120f);
+        Assert.True(opening.countdown.activeSelf);
+        Assert.Same(opening.mainCamera, SceneManager.mainCamera);
+        Assert.Same(opening.mainCamera.GetComponent<AudioListener>(), AudioListener.current);
+        Assert.True(opening.PlayerModel.activeSelf && opening.RedLights.activeSelf);
+        Assert.Equal(opening.lvl3voiceline, opening.gameObject.GetComponent<AudioSource>().played.Last().clip);
+        Engine.Run(3.2f, Step);
+        Assert.True(GlobalSettings.canPause);
+        Assert.False(GlobalSettings.IsPlayerMovementDisable);
+    }
+
+    [Fact]
+    public void EnterSkipsTheLevelThreeOpening()
+    {
+        Level3Cutscene opening = LevelThreeOpening();
+        Engine.Run(2f, Step);
+        Press(KeyCode.Enter);
+        Assert.True(opening.countdown.activeSelf);
+        Assert.Equal("", opening.subtitle.text);
+    }
+
+    Ending3DCutsceneManager Ending()
+    {
+        var ending2D = Cutscene<EndingCutSceneManager>();
+        ending2D.gameObject.AddComponent<AudioSource>();
+        ending2D.gameObject.SetActive(false);
+        var ending3D = Cutscene<Ending3DCutsceneManager>();
+        ending3D.Cutscene2DMgr = ending2D.gameObject;
+        ending3D.CutsceneCamera.AddComponent<AudioListener>();
+        ending3D.gameObject.SetActive(false);
+        var sensor = Fill(Make("EndingSensor").AddComponent<EndingCutsceneSensor>());
+        sensor.cutscene = ending3D.gameObject;
+        sensor.gameObject.AddComponent<Collider>().isTrigger = true;
+        sensor.transform.position = new Vector3(0, 0, 20);
+        Engine.Step(Step);
+        player.transform.position = new Vector3(0, 0, 20);
+        Engine.Step(Step);
+        Assert.True(ending3D.gameObject.activeSelf);
+        Assert.False(sensor.Rat1.activeSelf || sensor.Light.activeSelf);
+        return ending3D;
+    }
+
+    [Fact]
+    public void TheEndingRunsInThreeDThenTwoDThenTheCredits()
+    {
+        Ending3DCutsceneManager ending = Ending();
+        var ending2D = ending.Cutscene2DMgr;
+        RunUntil(() => ending.phone.activeSelf, 120f);
+        Engine.Run(5f, Step);
+        Assert.False(ending2D.activeSelf);
+        for (int i = 0; i < 4000 && !ending2D.activeSelf; i++) Engine.Step(Step, i % 2 == 0 ? new[] { KeyCode.Mouse0 } : new KeyCode[0]);
+        Assert.True(ending2D.activeSelf);
+        Assert.Same(ending.CutsceneCamera, SceneManager.mainCamera);
+        Assert.True(Get<AudioSource>(ending, "aSource").played.Count > 1);
+        Assert.False(GlobalSettings.canPause);
+        bool subtitled = false;
+        var subtitles = ending2D.GetComponent<EndingCutSceneManager>();
+        RunUntil(() =>
+        {
+            subtitled |= subtitles.subtitle.text != "";
+            return SceneManager.activeScene != null;
+        }, 200f);
+        Assert.True(subtitled);
+        Assert.Equal("credits", SceneManager.activeScene);
+        Assert.True(GlobalSettings.canPause);
+    }
+
+    [Fact]
+    public void EscapeSkipsTheThreeDEndingAndReturnTheTwoD()
+    {
+        Ending3DCutsceneManager ending = Ending();
+        Engine.Run(3f, Step);
+        Press(KeyCode.Escape);
+        RunUntil(() => ending.Cutscene2DMgr.activeSelf, 10f);
+        Assert.True(ending.Cutscene2DMgr.activeSelf);
+        Engine.Run(1f, Step);
+        Press(KeyCode.Return);
+        RunUntil(() => SceneManager.activeScene != null, 3f);
+        Assert.Equal("credits", SceneManager.activeScene);
+    }
 }

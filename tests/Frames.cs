@@ -93,6 +93,7 @@ public abstract class Frames
         art.AddComponent<ParticleSystem>();
         art.AddComponent<Rigidbody>();
         art.AddComponent<UIAnimator>();
+        art.AddComponent<OutLine>();
         return art;
     }
 }
