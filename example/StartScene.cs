@@ -27,10 +27,7 @@ public class StartScene
         menu.cameraClone = scene.cameraClone;
         menu.BlackScreen = Make("BlackScreen").AddComponent<SpriteRenderer>();
         menu.IntroCutSceneManager = scene.intro;
-        menu.audioSource = sound;
-        menu.SelectionAudio = Select;
-        menu.ConfirmAudio = Confirm;
-        menu.CancelAudio = Cancel;
+        Sounds(menu, sound);
         menu.MMUIGrp = scene.mainGroup;
         menu.SettingsBG = scene.settingsBG;
         GameObject[] rows = Rows(scene.mainGroup, "Start", "Settings", "Credits", "Quit");
@@ -97,10 +94,7 @@ public class StartScene
         audio.Arrow1 = Make("Arrow1", scene.audio);
         audio.Arrow2 = Make("Arrow2", scene.audio);
         audio.SettingsUI = scene.settingsMenu;
-        audio.audioSource = sound;
-        audio.SelectionAudio = Select;
-        audio.ConfirmAudio = Confirm;
-        audio.CancelAudio = Cancel;
+        Sounds(audio, sound);
 
         scene.quitConfirm = menu.QuitConfirm = Make("QuitConfirm", null, false);
         var quit = scene.quitConfirm.AddComponent<QuitConfirmManager>();
@@ -111,10 +105,7 @@ public class StartScene
         quit.Arrow2 = Make("Arrow2", scene.quitConfirm);
         quit.MMUIGrp = scene.mainGroup;
         quit.SettingsBG = scene.settingsBG;
-        quit.audioSource = sound;
-        quit.SelectionAudio = Select;
-        quit.ConfirmAudio = Confirm;
-        quit.CancelAudio = Cancel;
+        Sounds(quit, sound);
         return scene;
     }
 
@@ -148,23 +139,8 @@ public class StartScene
         return rows;
     }
 
-    static void Sounds(MainMenuSettingsManager page, AudioSource sound)
-    {
-        page.audioSource = sound;
-        page.SelectionAudio = Select;
-        page.ConfirmAudio = Confirm;
-        page.CancelAudio = Cancel;
-    }
-
-    static void Sounds(HowToPlayManager page, AudioSource sound)
-    {
-        page.audioSource = sound;
-        page.SelectionAudio = Select;
-        page.ConfirmAudio = Confirm;
-        page.CancelAudio = Cancel;
-    }
-
-    static void Sounds(GraphicsSettingsManager page, AudioSource sound)
+    /// <summary>Every page has the same four sound fields, under no common type.</summary>
+    static void Sounds(dynamic page, AudioSource sound)
     {
         page.audioSource = sound;
         page.SelectionAudio = Select;
