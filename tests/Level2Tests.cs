@@ -10,8 +10,6 @@ public class Level2Tests : PlayerRig
     public Level2Tests()
     {
         BuildPlayer();
-        pickUp.playerObjCollider = player.AddComponent<CharacterController>();
-        pickUp.interactionDistance = 3f;
         level = player.AddComponent<Lvl2PickUpObjects>();
         level.pickUp = pickUp;
         level.inventorySystem = inventory;

@@ -11,8 +11,6 @@ public class PickUpTests : PlayerRig
     public PickUpTests()
     {
         BuildPlayer();
-        pickUp.playerObjCollider = player.AddComponent<CharacterController>();
-        pickUp.interactionDistance = 3f;
         level = player.AddComponent<Lvl1PickUpObjects>();
         level.pickUp = pickUp;
         level.inventorySystem = inventory;

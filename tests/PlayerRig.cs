@@ -55,6 +55,8 @@ public abstract class PlayerRig : Frames
         pickUp.sfxManager = sfx;
         pickUp.playerTransform = player.transform;
         pickUp.playerModel = model.transform;
+        pickUp.playerObjCollider = player.AddComponent<CharacterController>();
+        pickUp.interactionDistance = 3f;
         Fill(pickUp);
     }
 }
