@@ -66,6 +66,15 @@ public class PauseAndScreensTests : Frames
 
         Press(KeyCode.Escape);
         Assert.True(GlobalSettings.pauseOn);
+
+        var resume = Make("ResumeButton").AddComponent<PauseMenuSettingsButtons>();
+        resume.mgr = pauseMenu.GetComponent<PauseMenuSettingsManager>();
+        resume.OnHover();
+        resume.OnRelease();
+        Engine.Step(Dt);
+        Assert.False(GlobalSettings.pauseOn);
+        Press(KeyCode.Escape);
+        Assert.True(GlobalSettings.pauseOn);
     }
 
     [Fact]

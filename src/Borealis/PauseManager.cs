@@ -40,12 +40,13 @@ namespace Borealis
                 // PauseMenuSettingsManager.
                 if (!pauseOn) Pause();
             }
+            JustResumed = false;
         }
 
         public void Pause() // Opens the pause menu
         {
             // The Escape press that resumes through the menu is also seen here in the same frame,
-            // so the first Pause after a Resume is swallowed to keep the menu from reopening.
+            // so a Pause in the frame of a Resume is swallowed to keep the menu from reopening.
             if (JustResumed)
             {
                 JustResumed = false;
@@ -69,7 +70,7 @@ namespace Borealis
             settingsBG.SetActive(false);
             pauseOn = false;
             Time.timeScale = 1.0f;
-            // Arms the one-shot guard checked at the top of Pause.
+            // Arms the guard checked at the top of Pause; Update clears it at the end of the frame.
             JustResumed = true;
             Cursor.visible = false;
         }
