@@ -3,10 +3,8 @@ using Borealis;
 using Xunit;
 
 /// <summary>Level 3's panels, bomb and cheats, brittle cubes, level exits, block particles and delayed actions.</summary>
-public class Level3Tests : Frames
+public class Level3Tests : PlayerRig
 {
-    GameObject player;
-
     public Level3Tests()
     {
         player = Make("Player");
@@ -168,12 +166,15 @@ public class Level3Tests : Frames
         bomb.ConfirmUI.SetActive(false);
         bomb.Yes.transform.localPosition = new Vector3(0, 1, 0);
         bomb.No.transform.localPosition = new Vector3(0, 2, 0);
+        countdown.HUD = bomb.HUD;
         return bomb;
     }
 
     [Fact]
     public void TheBombCountsDownFlashesFasterAndEndsInGameOverThenEnterRetries()
     {
+        BuildPlayer();
+        player.transform.position = new Vector3(0, 0, -50);
         BombTimer bomb = Bomb();
         Engine.Run(1.5f);
         Assert.StartsWith("00:48:", bomb.bombUIText.text);
@@ -209,9 +210,12 @@ public class Level3Tests : Frames
         Assert.Same(bomb.MainCamera, SceneManager.mainCamera);
         Assert.True(bomb.resetData.countdown.gameObject.activeSelf);
         Assert.False(GlobalSettings.canPause);
-        Engine.Run(1.5f);
+        for (int i = 0; i < 90; i++) Engine.Step(Dt, KeyCode.W);
         Assert.Equal("2", bomb.resetData.countdown.gameObject.GetComponent<Text>().text);
+        Assert.Equal(new Vector3(0, 0, -50), player.transform.position);
+        Assert.False(bomb.HUD.activeSelf);
         Engine.Run(1.7f);
+        Assert.True(bomb.HUD.activeSelf);
         Assert.False(bomb.resetData.countdown.gameObject.activeSelf);
         Assert.False(GlobalSettings.IsPlayerMovementDisable);
         Assert.True(GlobalSettings.canPause);

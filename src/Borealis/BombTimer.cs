@@ -156,13 +156,11 @@ namespace Borealis
                     if (Input.GetKeyDown(KeyCode.ENTER)) //enter is pressed
                     {
                         // This briefly re-enables pausing. The resetData.Reset call below runs
-                        // CountdownTimer.ResetTimer, which turns pausing off again until the
-                        // countdown ends.
+                        // CountdownTimer.ResetTimer, which turns pausing off, holds the player and
+                        // hides the HUD until the countdown ends.
                         GlobalSettings.canPause = true; //Enable pausing
                         resetData.Reset(); //Invoke the Level3Data reset
                         TimerInSeconds = TimerInSecondsFixed; //reset timer to fixed time
-                        GlobalSettings.IsPlayerMovementDisable = false; //Re-enable player movement
-                        HUD.activeSelf = true; //Turn on enabled HUD
                         UIText.activeSelf = true; //Turn on UIText (Level3 Glitch Text)
                         GameOverUI.activeSelf = false; //Turn off GameOverUI
                         SceneManager.SetMainCamera(MainCamera); //Use the Game Camera
