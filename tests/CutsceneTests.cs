@@ -76,7 +76,6 @@ public class CutsceneTests : PlayerRig
     NewLvl1CutsceneManager LevelOneOpening()
     {
         var opening = Cutscene<NewLvl1CutsceneManager>();
-        opening.PlayerCamera.AddComponent<AudioListener>();
         Engine.Step(Step);
         Assert.False(opening.HUD.activeSelf);
         Assert.False(opening.PuzzleBlock1.activeSelf);

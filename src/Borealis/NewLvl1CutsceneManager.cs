@@ -1480,8 +1480,6 @@ namespace Borealis
 								// Camera Reset
 								SceneManager.SetMainCamera(PlayerCamera);
 
-								PlayerCamera.GetComponent<AudioListener>().SetListener();
-
 								// Set end positions of the cutscene items incase they are not completed
 								Door.transform.localRotation = DoorEndRot;
 
@@ -1491,9 +1489,8 @@ namespace Borealis
 
 
 
-								// If the player camera has no listener, GetComponent just above
-								// returns nothing; adding one here and calling SetListener again
-								// makes sure a listener exists before the level voice line plays.
+								// A player camera with no listener is given one here, so a
+								// listener is set before the level voice line plays.
 								if (!PlayerCamera.HasComponent<AudioListener>())
 								{
 									PlayerCamera.AddComponent<AudioListener>();
