@@ -105,6 +105,16 @@ public class PickUpTests : PlayerRig
     }
 
     [Fact]
+    public void WalkingSidewaysUpToABlockTurnsTheAimToItAndEGrabsIt()
+    {
+        GameObject block = Block("WoodBlock", new Vector3(3, 0.5f, 0));
+        for (int i = 0; i < 12; i++) Engine.Step(Dt, KeyCode.D);
+        Look();
+        Press(KeyCode.E);
+        Assert.Same(block, inventory.GetCurrentSlotItem());
+    }
+
+    [Fact]
     public void SlotKeysSwitchTheHeldItemAndTheBorders()
     {
         GameObject first = PickUp(Block("WoodBlock", new Vector3(30, 0, 0)));

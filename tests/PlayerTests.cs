@@ -29,7 +29,7 @@ public class PlayerTests : PlayerRig
         controller.CamYawPivot.transform.rotation = new Vector3(0, 90, 0);
         Hold(1f, KeyCode.W);
         Assert.InRange(player.transform.position.x, -5.2f, -4.8f);
-        Assert.Equal(90f, model.transform.rotation.y, 2);
+        Assert.Equal(270f, model.transform.rotation.y, 2);
 
         Engine.Step(Dt);
         Engine.Step(Dt);

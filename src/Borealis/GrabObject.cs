@@ -156,7 +156,7 @@ namespace Borealis
                 Vector3 rotatedOffset = -playerModelTransform.forward * objectOffset.z;
                 
                 transform.localPosition = rotatedOffset;    // Maintain offset
-                transform.localRotation = new Vector3(transform.localRotation.x,-playerModelTransform.localRotation.y,transform.localRotation.z);
+                transform.localRotation = new Vector3(transform.localRotation.x,playerModelTransform.localRotation.y,transform.localRotation.z);
             }
         }
 

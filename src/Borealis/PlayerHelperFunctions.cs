@@ -37,7 +37,7 @@ namespace Borealis
 			{
 				var dirRot = Quaternion.LookRotation(dir);
 				var localDirRotEuler = dirRot.eulerAngles;
-				PlayerModel.transform.rotation = -localDirRotEuler;
+				PlayerModel.transform.rotation = localDirRotEuler;
 			}
 
 			return dir.normalized;
