@@ -207,12 +207,32 @@ public class PickUpTests : PlayerRig
     }
 
     [Fact]
+    public void PlacingOneOfThreeHeldPiecesKeepsTheCountAndTheUnlockObjective()
+    {
+        PickUp(puzzle.Block01);
+        Press(KeyCode.Alpha2);
+        Engine.Run(0.6f);
+        PickUp(puzzle.Block02);
+        Press(KeyCode.Alpha3);
+        Engine.Run(0.6f);
+        PickUp(puzzle.Block03);
+        Assert.Equal("(3/3) Puzzle Piece collected", ui.progress.text);
+        player.transform.position = level.PlaceArea3.transform.position;
+        Look();
+        Press(KeyCode.E);
+        Assert.Null(inventory.GetCurrentSlotItem());
+        Assert.Equal(3, pickUp.GetNumberOfPuzzlePiece());
+        Assert.Equal("Unlock the Treasure Chest", ui.instructions.text);
+    }
+
+    [Fact]
     public void AWrongBlockResetsThePuzzleAndAnythingElseIsTheWrongObject()
     {
         Place(puzzle.Block02, level.PlaceArea1);
         Place(puzzle.Block01, level.PlaceArea2);
         Place(puzzle.Block03, level.PlaceArea3);
         Assert.False(puzzle.CheckIfPuzzleCompleted());
+        Assert.Equal(0, pickUp.GetNumberOfPuzzlePiece());
         Assert.Contains(puzzle.incorrectFeedbackClip, sfx.sfxSource.played.Select(p => p.clip));
         Assert.Equal(new Vector3(199f, -7f, -535f), puzzle.Block01.transform.localPosition);
         Assert.True(puzzle.Chains.activeSelf);

@@ -545,8 +545,8 @@ namespace Borealis
                             hasBlockBeenPlaced_3 = false;
 
                             blockCount = 0;
+                            pickUp.ResetNumberOfPuzzlePiece();
                         }
-                        pickUp.ResetNumberOfPuzzlePiece();
 
                     }
                 }
