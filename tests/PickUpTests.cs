@@ -381,6 +381,8 @@ public class PickUpTests : PlayerRig
         Assert.InRange(balloons.Balloon01.transform.position.x, 100f, 140f);
         Engine.Run(2.1f);
         Assert.Same(balloons.WhiteMaterial, balloons.Slab.GetComponent<MeshRenderer>().material);
+        PickUp(balloons.Balloon01);
+        Assert.Same(balloons.Balloon01, inventory.GetCurrentSlotItem());
     }
 
     [Fact]

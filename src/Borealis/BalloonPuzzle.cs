@@ -430,6 +430,7 @@ namespace Borealis
                 int pos = rnd.Next(0, savePositions.Count);
                 Balloons[i].transform.position = savePositions[pos];
                 Balloons[i].transform.rotation = new Vector3(0,0,0);
+                Balloons[i].GetComponent<Collider>().enabled = true;
 
                 Positions[Balloons[i].InstanceID] = savePositions[pos];
 
