@@ -144,6 +144,42 @@ public class PickUpTests : PlayerRig
     }
 
     [Fact]
+    public void AClickOnABrittleCubeAndAStepOntoItBreakItAndFreeTheKey()
+    {
+        GameObject key = Make("PurpleKey");
+        key.layer = 18;
+        key.AddComponent<Collider>();
+        key.AddComponent<OutLine>();
+        key.transform.position = new Vector3(0, 0.5f, 2);
+        key.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
+        GameObject cubeObject = Make("BrittleCube");
+        cubeObject.layer = 18;
+        cubeObject.AddComponent<Collider>();
+        cubeObject.AddComponent<OutLine>();
+        var cube = cubeObject.AddComponent<BrittleCube>();
+        cube.audioSource = sfx;
+        cube.moreBrittleSound = new AudioClip();
+        InFront(cubeObject);
+        var top = Make("BrittleTop").AddComponent<BrittleBlockTrigger>();
+        top.brittleCube = cube;
+        top.gameObject.AddComponent<Collider>().isTrigger = true;
+        top.transform.position = new Vector3(0, 1.2f, 2);
+        Look();
+        Assert.Equal("Click 'LMB' to break Object", ui.grabMessageText.text);
+
+        Press(KeyCode.Mouse0);
+        player.transform.position = new Vector3(0, 1.2f, 2);
+        Engine.Step(Dt);
+        Assert.Equal(-1000f, cubeObject.transform.position.x);
+        Assert.Equal(new[] { cube.moreBrittleSound }, sfx.sfxSource.played.Select(p => p.clip));
+
+        player.transform.position = Vector3.zero;
+        Look();
+        Engine.Step(Dt, KeyCode.E);
+        Assert.True(inventory.HasKey("PurpleKey"));
+    }
+
+    [Fact]
     public void AKeyIsStoredAskedForByNameAndUsedUp()
     {
         Assert.False(inventory.HasKey("PurpleKey"));

@@ -108,6 +108,13 @@ namespace Borealis
             {
                 PerformPlacement();
             }
+
+            // A click on the aimed brittle cube makes it brittle; the player's next step on it
+            // breaks it through its BrittleBlockTrigger.
+            if (pickUp.GetInRangeToBreak() && Input.GetMouseDown(0))
+            {
+                pickUp.GetBrittleCube().isBrittle = true;
+            }
         }
 
         /// <summary>
