@@ -24,7 +24,7 @@ public class EnemiesTests : PlayerRig
         rat.transform.position = at;
         rat.AddComponent<CharacterController>();
         var storage = rat.AddComponent<EnemyStorage>();
-        storage.MovementSpeed = 0.1f;
+        storage.MovementSpeed = 6f;
         storage.Checkpoint1 = points[0];
         storage.Checkpoint2 = points[1];
         storage.boundaryMin = new Vector3(-40, 0, -40);
@@ -59,6 +59,11 @@ public class EnemiesTests : PlayerRig
         Assert.True(rat.transform.position.z < turned - 3f);
         Assert.Equal(180f, rat.transform.rotation.y, 2);
         Assert.Equal(new[] { rat.ratPatrolSound1 }, Voice(rat));
+
+        Vector3 paused = rat.transform.position;
+        Time.timeScale = 0f;
+        Engine.Run(1f);
+        Assert.Equal(paused, rat.transform.position);
     }
 
     [Fact]
@@ -67,7 +72,7 @@ public class EnemiesTests : PlayerRig
         player.transform.position = new Vector3(0, 0, 20);
         EnemyStorage rat = Rat(Vector3.zero, new Vector3(0, 0, -30), new Vector3(0, 0, -60));
         Engine.Step(Dt);
-        Assert.True(rat.transform.position.z > 0f);
+        Assert.Equal(6f * Dt, rat.transform.position.z, 3);
         Assert.Equal(14307485213893437164ul, rat.animatorComponent.currentAnimation.assetId);
         Assert.Equal(new[] { rat.ratAttackSound1 }, Voice(rat));
 
@@ -140,8 +145,15 @@ public class EnemiesTests : PlayerRig
             .AddChild(new L_IsEnemyWithinBoundary());
         Engine.Step(Dt);
         Assert.Equal(45f, gnome.transform.rotation.y, 1);
+        Vector3 start = gnome.transform.position;
+        Engine.Run(1f);
+        Assert.InRange((gnome.transform.position - start).magnitude, 7.8f, 8.2f);
+
+        gnome.transform.position = new Vector3(100f, -5.64f, -540f);
+        gnome.transform.rotation = Vector3.zero;
+        player.transform.position = new Vector3(100f, -5.64f, -520f);
         Engine.Step(Dt);
-        Assert.True(gnome.transform.position.x < 130f);
+        Assert.Equal(-540f + 8f * Dt, gnome.transform.position.z, 3);
 
         gnome.transform.position = new Vector3(80f, -5.64f, -560f);
         gnome.transform.rotation = Vector3.zero;
@@ -149,13 +161,18 @@ public class EnemiesTests : PlayerRig
         Engine.Run(1.5f);
         Assert.StartsWith("5", gnome.GetComponent<Text>().text);
         Assert.Equal(gnome.GetComponent<Text>().text, ui.alertIndicatorText.text);
-        Assert.False(status.deathSequenceActive);
-        Engine.Run(1.6f);
-        Assert.True(status.deathSequenceActive);
 
         player.transform.position = new Vector3(300, 0, 0);
-        Engine.Run(0.2f);
-        Assert.Equal("0%", gnome.GetComponent<Text>().text);
+        Engine.Run(0.6f);
+        Assert.StartsWith("3", gnome.GetComponent<Text>().text);
+        gnome.transform.position = new Vector3(80f, -5.64f, -560f);
+        gnome.transform.rotation = Vector3.zero;
+        player.transform.position = new Vector3(80f, -5.64f, -545f);
+        Engine.Run(0.3f);
+        Assert.StartsWith("4", gnome.GetComponent<Text>().text);
+        Assert.False(status.deathSequenceActive);
+        Engine.Run(1.9f);
+        Assert.True(status.deathSequenceActive);
     }
 
     [Fact]

@@ -126,13 +126,13 @@ namespace Borealis
 				return;
 			}
 
-			// 5) Otherwise, decrement the wait timer
-			base.GetBlackboard().SetValue<float>("progressBarForLOS", waitTimer -= dt);
+			// 5) Otherwise, decrement the wait timer shared on the blackboard
+			base.GetBlackboard().SetValue<float>("progressBarForLOS", waitTimer = base.GetBlackboard().GetValue<float>("progressBarForLOS") - dt);
 
 			// If the wait timer goes below zero, clamp it
 			if (base.GetBlackboard().GetValue<float>("progressBarForLOS") <= 0.0f)
 			{
-				waitTimer = 0.0f;
+				base.GetBlackboard().SetValue<float>("progressBarForLOS", waitTimer = 0.0f);
 			}
 
 			base.GetBlackboard().SetValue<bool>("playerInLOS", false);

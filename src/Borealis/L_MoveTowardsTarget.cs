@@ -108,14 +108,14 @@ namespace Borealis
 			// Logic for detecting if the player is within field of view of the gnome
 			if (playerInLOS)
 			{
-				// Adds dt while seen; the cap below sets only the field, so the blackboard can go
-				// past waitDuration for one frame.
-				base.GetBlackboard().SetValue<float>("progressBarForLOS", waitTimer += dt);
+				// Adds dt to the shared meter while seen; the cap below writes back, so it stays
+				// within waitDuration.
+				base.GetBlackboard().SetValue<float>("progressBarForLOS", waitTimer = base.GetBlackboard().GetValue<float>("progressBarForLOS") + dt);
 
 				// Cap the timer at the maximum wait time
 				if (base.GetBlackboard().GetValue<float>("progressBarForLOS") >= waitDuration)
 				{
-					waitTimer = waitDuration;
+					base.GetBlackboard().SetValue<float>("progressBarForLOS", waitTimer = waitDuration);
 				}
 
 				// A timer of 1.5 against a wait of 3 gives 50, shown as "50%".
@@ -125,15 +125,15 @@ namespace Borealis
 			}
 			else
 			{
-				// Drains while unseen. The floor sets only the field, so the blackboard value can
-				// dip below zero for one frame.
-				base.GetBlackboard().SetValue<float>("progressBarForLOS", waitTimer -= dt);
+				// Drains the shared meter while unseen; the floor writes back, so it stays at or
+				// above zero.
+				base.GetBlackboard().SetValue<float>("progressBarForLOS", waitTimer = base.GetBlackboard().GetValue<float>("progressBarForLOS") - dt);
 
 				// Once the timer drops to zero, clamp it there
 				if (base.GetBlackboard().GetValue<float>("progressBarForLOS") <= 0.0f)
 				{
 					// reset the timer and stay in Idle or Wander, depending on the tree
-					waitTimer = 0.0f;
+					base.GetBlackboard().SetValue<float>("progressBarForLOS", waitTimer = 0.0f);
 				}
 				base.GetBlackboard().SetValue<bool>("playerInLOS", false);
 			}
@@ -216,8 +216,8 @@ namespace Borealis
 			direction.y = 0.0f;
 
 			var controller = gameobject.GetComponent<CharacterController>();
-			// dt is not applied, so this is a fixed distance per tick.
-			controller.Move(direction * moveSpeed);
+			// Scaled by dt, so moveSpeed is in units per second.
+			controller.Move(direction * moveSpeed * dt);
 
 			// Gives the rotation in degrees, with 0 facing +Z.
 			float yaw = Mathf.Atan2(direction.x, direction.z) * Mathf.Rad2Deg;

@@ -172,9 +172,8 @@ namespace Borealis
 
             direction.y = 0;
 
-            // The move is not scaled by dt, so the distance moved each frame is the full
-            // moveSpeed.
-            gameobject.GetComponent<CharacterController>().Move(direction * moveSpeed);
+            // The move is scaled by dt, so moveSpeed is in units per second.
+            gameobject.GetComponent<CharacterController>().Move(direction * moveSpeed * dt);
 
             // Atan2(x, z) gives the yaw in degrees, with 0 pointing along +z.
             float lookAngle = Mathf.Atan2(direction.x, direction.z) * Mathf.Rad2Deg;

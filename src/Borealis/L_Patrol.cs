@@ -97,8 +97,8 @@ namespace Borealis
 
 				// Move towards target position
 				var controller = gameobject.GetComponent<CharacterController>();
-				// The move is a fixed 8 units per tick, since dt is not applied.
-				controller.Move(finalVelocity);
+				// The move is scaled by dt, so moveSpeed is in units per second.
+				controller.Move(finalVelocity * dt);
 
 				// Return running state, this function will be called each frame, until a failure or success state is reached
 				base.OnRunning();

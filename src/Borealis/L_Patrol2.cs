@@ -151,7 +151,7 @@ namespace Borealis
                         gameobject.GetComponent<Transform>().rotation = newRotation;
 
                         Vector3 movement = (direction * gameobject.GetComponent<EnemyStorage>().MovementSpeed);
-                        gameobject.GetComponent<CharacterController>().Move(movement);
+                        gameobject.GetComponent<CharacterController>().Move(movement * dt);
 
                         gameobject.GetComponent<EnemyStorage>().SetAnimation("patrol");
 
