@@ -31,6 +31,7 @@ public static class RatSoundManager
     };
 
     private static readonly Dictionary<ulong, float> ratDistances = new Dictionary<ulong, float>();
+    private static readonly Dictionary<ulong, float> ratTimes = new Dictionary<ulong, float>();
     private static string currentVoicelineType = "";
     private static ulong currentRatId = 0;
 
@@ -39,9 +40,11 @@ public static class RatSoundManager
         // Every rat shares the static state, so all reads and writes happen under one lock.
         lock (lockObj)
         {
-            // The shared clock gains dt for each call from each rat, so with three rats calling
-            // every frame it runs about three times real time.
-            globalTime += dt;
+            // Each rat sums its own time from dt and the shared clock is the furthest of them, so
+            // it gains the frame's time once however many rats call.
+            ratTimes.TryGetValue(ratId, out float ratTime);
+            ratTimes[ratId] = ratTime + dt;
+            if (ratTimes[ratId] > globalTime) globalTime = ratTimes[ratId];
 
             // Check global delay first
             if (globalTime - lastSoundPlayedTime < globalSoundDelay)

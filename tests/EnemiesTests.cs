@@ -13,6 +13,7 @@ public class EnemiesTests : PlayerRig
         Set(sounds, "lastSoundPlayedTime", -1000f);
         Set(sounds, "currentVoicelineType", "");
         Get<Dictionary<ulong, float>>(sounds, "ratDistances").Clear();
+        Get<Dictionary<ulong, float>>(sounds, "ratTimes").Clear();
         var last = Get<Dictionary<string, float>>(sounds, "lastPlayedTime");
         foreach (string key in last.Keys.ToList()) last[key] = -1000f;
         BuildPlayer();
@@ -88,6 +89,24 @@ public class EnemiesTests : PlayerRig
         float gaveUp = rat.transform.position.z;
         Engine.Run(0.5f);
         Assert.True(rat.transform.position.z <= gaveUp);
+    }
+
+    [Fact]
+    public void WithThreeRatsTheNextVoiceLineWaitsFiveSecondsOfPlay()
+    {
+        player.transform.position = new Vector3(0, 0, -50);
+        EnemyStorage nearest = Rat(Vector3.zero, new Vector3(0, 0, 30), new Vector3(0, 0, -30));
+        nearest.MovementSpeed = 1f;
+        Rat(new Vector3(60, 0, 0), new Vector3(60, 0, 30), new Vector3(60, 0, -30));
+        Rat(new Vector3(-60, 0, 0), new Vector3(-60, 0, 30), new Vector3(-60, 0, -30));
+        Engine.Run(1f);
+        Assert.Single(Voice(nearest));
+
+        player.transform.position = new Vector3(0, 0, 20);
+        Engine.Run(3.5f);
+        Assert.Single(Voice(nearest));
+        Engine.Run(1f);
+        Assert.Equal(nearest.ratAttackSound1, Voice(nearest).Last());
     }
 
     [Fact]
