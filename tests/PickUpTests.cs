@@ -279,6 +279,11 @@ public class PickUpTests : PlayerRig
         Look();
         Engine.Step(Dt, KeyCode.E);
         Assert.Equal("Wrong Object", ui.instructions.text);
+        Assert.Null(inventory.GetCurrentSlotItem());
+
+        player.transform.position = Vector3.zero;
+        PickUp(crate);
+        Assert.Same(crate, inventory.GetCurrentSlotItem());
     }
 
     [Fact]

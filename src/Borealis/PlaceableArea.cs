@@ -34,6 +34,7 @@ namespace Borealis
             {
                 prompts = MessagePrompt.WrongObject;
                 uiScript.ShowGrabMessage(true, prompts);
+                heldObject.GetComponent<Collider>().enabled = true;
                 return;
             }
             // Puzzle blocks are placed at a fixed offset from the placement point and turned -90
