@@ -53,7 +53,7 @@ public class GateController : MonoBehaviour
         gateRightInitialRotation2 = new Vector3(gateRight2.localRotation.x, gateRight2.localRotation.y, gateRight2.localRotation.z);
         
         // The second wall starts off and is only switched on while the gate is open.
-        wallCollider2.SetActive(false);
+        if (wallCollider2 != null) wallCollider2.SetActive(false);
     }
 
     public override void Update()

@@ -43,7 +43,7 @@ public class MultiColorButton : MonoBehaviour
             ObjectAbilities g = other.gameObject.GetComponent<ObjectAbilities>();
             if (g.objectTag != "BigBlock") return;
 
-            // A BigBlock without BlockCheck makes f null, which the tag checks below rely on.
+            // A BigBlock without BlockCheck makes f null; it then matches no colour below.
             BlockCheck f = other.gameObject.GetComponent<BlockCheck>();
             
             // With no colour flag set, any BigBlock presses the button.
@@ -53,10 +53,10 @@ public class MultiColorButton : MonoBehaviour
                 string bName = other.gameObject.name;
                 
                 //Checking which block type registers to the button.
-                Debug.Log(f.BlockTag, 57);
-                if (BlockA == true && f.BlockTag == "BlockA") PotentialValid = true;
-                else if (BlockB == true && f.BlockTag == "BlockB") PotentialValid = true;
-                else if (BlockC == true && f.BlockTag == "BlockC") PotentialValid = true;
+                Debug.Log(f?.BlockTag, 57);
+                if (BlockA == true && f?.BlockTag == "BlockA") PotentialValid = true;
+                else if (BlockB == true && f?.BlockTag == "BlockB") PotentialValid = true;
+                else if (BlockC == true && f?.BlockTag == "BlockC") PotentialValid = true;
 
                 // If the block doesn't match the required color, return without adding to stackList.
                 if (!PotentialValid)

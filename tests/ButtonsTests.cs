@@ -93,7 +93,7 @@ public class ButtonsTests : Frames
         colour.gateController = gate;
         colour.sfxManager = sfx;
         colour.BlockA = true;
-        GameObject wrong = BigBlock("BlockB"), right = BigBlock("BlockA");
+        GameObject wrong = BigBlock("BlockB"), right = BigBlock("BlockA"), colourless = BigBlock();
         Engine.Step(Dt);
 
         player.transform.position = Vector3.zero;
@@ -103,11 +103,14 @@ public class ButtonsTests : Frames
 
         wrong.SetActive(true);
         wrong.transform.position = new Vector3(10, 0, 0);
+        colourless.SetActive(true);
+        colourless.transform.position = new Vector3(10, 0, 0);
         Engine.Run(1f);
         Assert.False(colour.pressedButton.activeSelf);
         Assert.Equal(0f, gate.gateLeft.localRotation.y);
 
         wrong.SetActive(false);
+        colourless.SetActive(false);
         right.SetActive(true);
         right.transform.position = new Vector3(10, 0, 0);
         Engine.Run(3f);

@@ -57,6 +57,11 @@ public class Level3Tests : PlayerRig
             snap.platform4 = platforms[3];
             snap.platform5 = platforms[4];
         }
+        blocks[2].AddComponent<Collider>();
+        var stray = Make("Stray5");
+        stray.AddComponent<Collider>();
+        Fill(stray.AddComponent<ObjectAbilities>()).objectTag = "SmallBlock";
+        stray.transform.position = new Vector3(50, 0, 40);
         Engine.Step(Dt);
 
         blocks[1].transform.position = new Vector3(20, 0, 0);
@@ -78,6 +83,11 @@ public class Level3Tests : PlayerRig
         blocks[0].transform.position = new Vector3(10, 0, 0);
         blocks[2].transform.position = new Vector3(30, 0, 0);
         blocks[4].transform.position = new Vector3(50, 0, 0);
+        Engine.Step(Dt);
+        Assert.Equal(5, Lvl3Panel.TotalCorrect);
+        stray.transform.position = new Vector3(50, 0, 0);
+        Engine.Step(Dt);
+        stray.transform.position = new Vector3(50, 0, 40);
         Engine.Step(Dt);
         Assert.Equal(5, Lvl3Panel.TotalCorrect);
         Engine.Run(3f);

@@ -80,8 +80,13 @@ public class MoodPhoneTests : PlayerRig
         sphere.glassSphere = glass;
         sphere.hiddenObject = Make("Treasure");
         sphere.icon = Make("Icon");
+        var bare = Make("BareSphere").AddComponent<HideInGlassSphere>();
+        bare.glassSphere = glass;
+        bare.hiddenObject = Make("Key");
+        bare.hiddenObject.transform.localPosition = new Vector3(3, 0, 0);
         Engine.Step(Dt);
         Assert.False(sphere.hiddenObject.activeSelf);
+        Assert.Equal(new Vector3(3, 0, 0), bare.hiddenObject.transform.localPosition);
 
         Press(KeyCode.Tab);
         Engine.Run(0.5f);

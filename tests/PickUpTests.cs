@@ -383,16 +383,31 @@ public class PickUpTests : PlayerRig
         return balloons;
     }
 
+    static GameObject[] All(BalloonPuzzle balloons) => new[] { balloons.Balloon01, balloons.Balloon02, balloons.Balloon03, balloons.Balloon04, balloons.Balloon05 };
+
+    /// <summary>Makes a balloon small with the controller's E, if its start roll made it big.</summary>
+    static void Small(GameObject balloon)
+    {
+        if (balloon.name == "BigBalloon") Assert.True(balloon.GetComponent<ObjectAbilities>().PerformAbility("E"));
+    }
+
     [Fact]
     public void TheBigBlueAndSmallYellowBalloonsOpenTheCrystalCase()
     {
+        var rolled = Enumerable.Range(0, 20).SelectMany(_ => All(Balloons())).Select(b => b.name).ToList();
+        Assert.Contains("BigBalloon", rolled);
+        Assert.Contains("SmallBalloon", rolled);
+
         BalloonPuzzle balloons = Balloons();
         GameObject blue = balloons.Balloon01, yellow = balloons.Balloon02;
         Assert.Same(balloons.BlueMaterial, blue.GetComponent<MeshRenderer>().material);
         Assert.Same(balloons.YellowMaterial, yellow.GetComponent<MeshRenderer>().material);
-        Assert.Equal("SmallBalloon", blue.name);
-        var spots = new[] { blue, yellow, balloons.Balloon03, balloons.Balloon04, balloons.Balloon05 }.Select(b => b.transform.position.x).OrderBy(x => x);
+        var spots = All(balloons).Select(b => b.transform.position.x).OrderBy(x => x);
         Assert.Equal(new[] { 100f, 110f, 120f, 130f, 140f }, spots);
+
+        Small(blue);
+        Small(yellow);
+        Assert.Equal("SmallBalloon", blue.name);
 
         Assert.False(blue.GetComponent<ObjectAbilities>().PerformAbility("E"));
         Assert.True(blue.GetComponent<ObjectAbilities>().PerformAbility("Q"));
@@ -414,6 +429,7 @@ public class PickUpTests : PlayerRig
     public void TwoWrongBalloonsFlashTheSlabRedAndReshuffle()
     {
         BalloonPuzzle balloons = Balloons();
+        Small(balloons.Balloon01);
         Place(balloons.Balloon01, level.PlaceArea1);
         Place(balloons.Balloon02, level.PlaceArea2);
         Assert.Same(balloons.RedMaterial, balloons.Slab.GetComponent<MeshRenderer>().material);

@@ -138,10 +138,9 @@ namespace Borealis
             //Shuffling sizes of balloons
             for(int i=0; i<5; i++)
             {
-                // rnd.Next(0, 1) has an exclusive upper bound, so it always returns 0 and every
-                // balloon becomes small here; the "BigBalloon" branch runs only if this range
-                // changes.
-                int Randomnumber = rnd.Next(0, 1);
+                // rnd.Next(0, 2) has an exclusive upper bound, so it returns 0 (small) or 1 (big)
+                // with even odds.
+                int Randomnumber = rnd.Next(0, 2);
 
                 if(Randomnumber == 0)
                 {

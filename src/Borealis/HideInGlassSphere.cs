@@ -33,11 +33,9 @@ namespace Borealis
             if (icon != null)
             {
                 icon.SetActive(true);
-                // Start positions are recorded only when an icon exists; otherwise initialblock
-                // stays at the zero vector.
                 initial = icon.transform.localPosition;
-                initialblock = hiddenObject.transform.localPosition;
             }
+            initialblock = hiddenObject.transform.localPosition;
         }
 
         public override void Update()

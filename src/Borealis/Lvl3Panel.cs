@@ -19,12 +19,11 @@ namespace Borealis
             {
                 if (PanelNum == other.gameObject.GetComponent<BlockSnap>().BlockNum) //if the block is the correct number required for the below to happen
                 {
-                    // The block counts only when its local x scale is strictly above TargetScale.
-                    if (other.gameObject.transform.localScale.x > TargetScale) //if the block is larger than the target scale (or more specifically a certain threshold)
+                    // The block counts only when its local x scale is strictly above TargetScale, and
+                    // only once while Hit holds.
+                    if (!Hit && other.gameObject.transform.localScale.x > TargetScale) //if the block is larger than the target scale (or more specifically a certain threshold)
                     {
                         Hit = true; //mark as hit
-                        // Hit is set but not checked on entry, so a block entering again can count
-                        // more than once.
                         TotalCorrect++; //Accumulate Correctness
                         text.ShowText(); //Show Text Update
                     }
@@ -34,10 +33,10 @@ namespace Borealis
 
         public override void OnTriggerExit(Collider other)
         {
-            if (other.gameObject.HasComponent<ObjectAbilities>()) //Ensures we are working with a block object
+            if (other.gameObject.HasComponent<BlockSnap>()) //Ensures we are working with a Snappable Object
             {
-                //if the name of the other object contains PanelNum (1-9)
-                if (other.gameObject.name.Contains(PanelNum.ToString())) //this is a bad check, but as this is the last minute fix if your name is {num1},{num2} ou are cooked
+                //if the block is the correct number for this panel, as on entry
+                if (PanelNum == other.gameObject.GetComponent<BlockSnap>().BlockNum)
                 {
                     if (Hit) //if it was hit
                     {

@@ -42,6 +42,7 @@ namespace Borealis
             }
             else
             {
+                isMoving = false; //so the Moving sound plays again when the block next rises
                 transform.localPosition = Vector3.MoveTowards(transform.localPosition, PosDown, Time.deltaTime * 4); //Move towards stating position fixed
                 Barrier.activeSelf = true; //Raise Barrier (bad code, dont use this object like this)
             }
