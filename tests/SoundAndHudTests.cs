@@ -96,6 +96,11 @@ public class SoundAndHudTests : PlayerRig
         over.TriggerGameOver();
         Assert.True(over.GameOver_Canvas.activeSelf && over.gameOverText.activeSelf && over.GameOver_Screen.gameObject.activeSelf);
         Assert.False(over.HUD.activeSelf);
+        Assert.Equal(0f, over.GameOver_Screen.color.a);
+        Assert.DoesNotContain("Log: DONE FADE", Debug.messages);
+        Engine.Run(1.6f);
+        Assert.Equal(1f, over.GameOver_Screen.color.a);
+        Assert.Contains("Log: DONE FADE", Debug.messages);
     }
 
     TVSubtitle Tv()
@@ -119,6 +124,14 @@ public class SoundAndHudTests : PlayerRig
         string typed = tv.textObj1.GetComponent<Text>().text;
         Assert.NotEqual("", typed);
         Assert.True(tv.playerimage.GetComponent<UIAnimator>().isPlaying);
+        Assert.Equal(1f, tv.background.GetComponent<SpriteRenderer>().color.a);
+
+        player.transform.position = new Vector3(0, 0, -50);
+        Engine.Run(0.75f);
+        Assert.False(tv.textObj1.activeSelf);
+        player.transform.position = new Vector3(0, 0, 5);
+        Engine.Step(Dt);
+        Assert.True(tv.textObj1.activeSelf);
         Assert.Equal(1f, tv.background.GetComponent<SpriteRenderer>().color.a);
 
         player.transform.position = new Vector3(0, 0, -50);

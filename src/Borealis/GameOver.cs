@@ -11,6 +11,8 @@ namespace Borealis
         public SpriteRenderer GameOver_Screen;
         public GameObject gameOverText;
 
+        private IEnumerator fade;
+
         // Start is called before the first frame update
         public override void Start()
         {
@@ -22,14 +24,23 @@ namespace Borealis
             GameOver_Canvas.SetActive(false);
         }
 
+        /// <summary>
+        /// Steps the running fade once a frame.
+        /// </summary>
+        public override void Update()
+        {
+            if (fade != null && !fade.MoveNext()) fade = null;
+        }
+
         public void TriggerGameOver()
         {
-            // The HUD is hidden while the canvas, screen and text are all shown at once.
+            // The HUD is hidden while the canvas, screen and text are all shown at once, and the
+            // screen fades in.
             HUD.SetActive(false);
             GameOver_Canvas.SetActive(true);
             GameOver_Screen.gameObject.SetActive(true);
             gameOverText.SetActive(true);
-            Debug.Log("DONE FADE");
+            fade = FadeInGameOverScreen();
         }
 
         /// <summary>
@@ -49,6 +60,7 @@ namespace Borealis
                 GameOver_Screen.color = new Color(0f, 0f, 0f, alpha); // Adjust black screen opacity
                 yield return null;
             }
+            Debug.Log("DONE FADE");
         }
     }
 }

@@ -165,6 +165,10 @@ namespace Borealis
                             textObj1.SetActive(false);
                             textObj2.SetActive(false);
                         }
+                        // Saved on every frame once the text is hidden. On return it decides
+                        // whether the text is kept or retyped, and the UI is shown again.
+                        pausedState = currentState;  // Save the current dialogue state
+                        isPaused = true;
 
 
                         // Fade out background and image
@@ -183,17 +187,13 @@ namespace Borealis
 
                     }
 
-                    // After fade-out is done, disable UI and pause
+                    // After fade-out is done, disable UI
                     if (stateTimer >= fadeOutDuration)
                     {
                         textObj1.SetActive(false);
                         textObj2.SetActive(false);
                         background.SetActive(false);
                         playerimage.SetActive(false);
-                        // Saved on every frame once fully faded. On return it decides whether the
-                        // text is kept or retyped.
-                        pausedState = currentState;  // Save the current dialogue state
-                        isPaused = true;
                     }
 
                     // Reset everything after player is far away for too long

@@ -39,11 +39,9 @@ namespace Borealis
             grabMessageText.gameObject.SetActive(false);
             instructions.gameObject.SetActive(true);
             progress.gameObject.SetActive(false);
-            // fadeImage is used here before the null check on the next line, so the check cannot
-            // catch a missing reference.
-            fadeImage.gameObject.SetActive(false);
             if (fadeImage != null)
             {
+                fadeImage.gameObject.SetActive(false);
                 fadeImage.color = new Color(0, 0, 0, 0);
             }
 
