@@ -139,7 +139,13 @@ public class CutsceneTests : PlayerRig
         Engine.Step(Step);
         Assert.True(GlobalSettings.IsPlayerMovementDisable);
         Assert.False(opening.HUD.activeSelf);
-        RunUntil(() => !opening.gameObject.activeSelf, 120f);
+        bool shotFour = false;
+        RunUntil(() =>
+        {
+            shotFour |= opening.transform.localPosition == opening.MgrPosition04;
+            return !opening.gameObject.activeSelf;
+        }, 120f);
+        Assert.True(shotFour);
         Assert.Same(opening.PlayerCamera, SceneManager.mainCamera);
         Assert.True(opening.HUD.activeSelf && opening.RatToHide.activeSelf);
         Assert.False(opening.DrHollow.activeSelf || opening.Door.activeSelf || opening.Rat.activeSelf);
@@ -213,6 +219,8 @@ public class CutsceneTests : PlayerRig
         Assert.Same(opening.mainCamera.GetComponent<AudioListener>(), AudioListener.current);
         Assert.True(opening.PlayerModel.activeSelf && opening.RedLights.activeSelf);
         Assert.Equal(opening.lvl3voiceline, opening.gameObject.GetComponent<AudioSource>().played.Last().clip);
+        var clips = opening.gameObject.GetComponent<AudioSource>().played.Concat(opening.DoorAudioSource.played).Select(p => p.clip).ToList();
+        Assert.All(new[] { opening.DoorClosing, opening.LockClosing, opening.SwooshForward, opening.SwooshBackward }, clip => Assert.Equal(1, clips.Count(c => c == clip)));
         Engine.Run(3.2f, Step);
         Assert.True(GlobalSettings.canPause);
         Assert.False(GlobalSettings.IsPlayerMovementDisable);
@@ -260,7 +268,8 @@ public class CutsceneTests : PlayerRig
         for (int i = 0; i < 4000 && !ending2D.activeSelf; i++) Engine.Step(Step, i % 2 == 0 ? new[] { KeyCode.Mouse0 } : new KeyCode[0]);
         Assert.True(ending2D.activeSelf);
         Assert.Same(ending.CutsceneCamera, SceneManager.mainCamera);
-        Assert.True(Get<AudioSource>(ending, "aSource").played.Count > 1);
+        var clips = Get<AudioSource>(ending, "aSource").played.Select(p => p.clip).ToList();
+        Assert.All(new[] { ending.SandyClip01, ending.HollowClip01, ending.SandyClip02, ending.HollowClip02, ending.tvStaticEnd }, clip => Assert.Equal(1, clips.Count(c => c == clip)));
         Assert.False(GlobalSettings.canPause);
         bool subtitled = false;
         var subtitles = ending2D.GetComponent<EndingCutSceneManager>();

@@ -45,6 +45,11 @@ namespace Borealis
 		bool BeamPlayed = false;
 		bool VoicePlayed = false;
 		bool hollow03Played = false;
+		bool sandy01Played = false;
+		bool hollow01Played = false;
+		bool sandy02Played = false;
+		bool hollow02Played = false;
+		bool staticEndPlayed = false;
 		public SpriteRenderer crystalGlow2;
 
 		//Sandy related
@@ -235,9 +240,12 @@ namespace Borealis
 				{
 					float LerpAmt = CalculateLerpAmt(Shot01TimeFixed,ref Shot01Time);
 					if(LerpAmt > 0.2f) {
-						// This fires on every frame once past 20%, so the clip restarts each frame
-						// and the subtitle is set again and again.
-						aSource.PlayOneShot(SandyClip01);
+						// This fires on every frame once past 20%; the flag keeps the clip to one
+						// play while the subtitle is set again and again.
+						if(!sandy01Played) {
+							aSource.PlayOneShot(SandyClip01);
+							sandy01Played = true;
+						}
 						subtitle.text = "Time for you to head home, Dr Hollow!";
 					}
 					if(LerpAmt > 0.25f) {
@@ -246,8 +254,11 @@ namespace Borealis
 					footsteps.AudioUpdate();
 					Sandy.transform.localPosition = Vector3.Lerp(SandyInitialPosition,SandyEndPosition,LerpAmt);
 				} else if(Shot02Time > 0.0f) {
-					// Like Shot01, this runs on every frame of the shot.
-					aSource.PlayOneShot(HollowClip01);
+					// Like Shot01, this runs on every frame of the shot, and the clip plays once.
+					if(!hollow01Played) {
+						aSource.PlayOneShot(HollowClip01);
+						hollow01Played = true;
+					}
 					subtitle.text = "What!? No! How did you get here!? The...the bombs were supposed to...Argh! ";
 					Sandy.GetComponent<Animator>().currentAnimation = SandyIdle;
 					
@@ -265,13 +276,19 @@ namespace Borealis
 					
 					float LerpAmt = CalculateLerpAmt(Shot04TimeFixed,ref Shot04Time);
 					if(LerpAmt > 0.2f) {
-						aSource.PlayOneShot(SandyClip02);
+						if(!sandy02Played) {
+							aSource.PlayOneShot(SandyClip02);
+							sandy02Played = true;
+						}
 						subtitle.text = "You've got nowhere to run now!";
 					}
 				}					
 				else if(Shot05Time > 0.0f)
 				{
-					aSource.PlayOneShot(HollowClip02);
+					if(!hollow02Played) {
+						aSource.PlayOneShot(HollowClip02);
+						hollow02Played = true;
+					}
 					subtitle.text = "No...no... I won't let you!";
 					
 					float LerpAmt = CalculateLerpAmt(Shot05TimeFixed,ref Shot05Time);
@@ -388,10 +405,12 @@ namespace Borealis
 					// remainingLerpAmt is stored so the handover fade continues from the same
 					// alpha.
 					if(LerpAmt > 0.80f) {
-						// Stop here is called every frame after 80% and tvStaticEnd is restarted
-						// each frame as well.
-						aSource.Stop();
-						aSource.PlayOneShot(tvStaticEnd);
+						// The scream and static stop once, at 80%, and tvStaticEnd plays once.
+						if(!staticEndPlayed) {
+							aSource.Stop();
+							aSource.PlayOneShot(tvStaticEnd);
+							staticEndPlayed = true;
+						}
 						remainingLerpAmt = LerpAmt;
 						FadeToBlack.color = new Color(1,1,1,(LerpAmt - 0.8f)/0.2f);
 					}

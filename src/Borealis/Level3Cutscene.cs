@@ -99,6 +99,10 @@ namespace Borealis
         private bool SoundPlayed3 = false;
         private bool SoundAlarm = false;
         private bool SoundPlayed4 = false;
+        private bool DoorClosingPlayed = false;
+        private bool LockClosingPlayed = false;
+        private bool SwooshForwardPlayed = false;
+        private bool SwooshBackwardPlayed = false;
 
         //Easing Function used to assist with Lerping (linear, counting the time down). Used assist the Lerps in Update
         private float CalculateLerpAmt(ref float CurrentTime, float FixedTime)
@@ -195,8 +199,12 @@ namespace Borealis
                     float LerpAmt = CalculateLerpAmt(ref Shot02Time, Shot02TimeFixed); //shot02 lerp
 
 
-                    // Called every frame of the shot, not once like the speech clips.
-                    DoorAudioSource.PlayOneShot(DoorClosing); //play door closing
+                    // Played once, like the speech clips.
+                    if (!DoorClosingPlayed)
+                    {
+                        DoorAudioSource.PlayOneShot(DoorClosing); //play door closing
+                        DoorClosingPlayed = true;
+                    }
 
                     //lerp both grids to shut 
                     Gate01.transform.localRotation = Vector3.Lerp(new Vector3(0, 0, 90.4f), new Vector3(0, 0, -0.4f), LerpAmt);
@@ -221,7 +229,11 @@ namespace Borealis
                     //set to the end rotation and position using the calcualte lerp amount
                     GateLock.transform.localRotation = Vector3.Lerp(new Vector3(0, 0, 0), GateLockEndRot03, LerpAmt);
                     GateLock.transform.localPosition = Vector3.Lerp(GateLockStartPos03, GateLockEndPos03, LerpAmt);
-                    DoorAudioSource.PlayOneShot(LockClosing);
+                    if (!LockClosingPlayed)
+                    {
+                        DoorAudioSource.PlayOneShot(LockClosing);
+                        LockClosingPlayed = true;
+                    }
 
 
                     if(Shot03Time < 0)
@@ -257,8 +269,12 @@ namespace Borealis
                     {
                         Camera.transform.localRotation = Vector3.Lerp(CameraRot02, CameraRot03, 1f); //set to end
                     }
-                    // Played every frame of this shot, not once.
-                    ASource.PlayOneShot(SwooshForward); //add swoosh
+                    // Played once in this shot.
+                    if (!SwooshForwardPlayed)
+                    {
+                        ASource.PlayOneShot(SwooshForward); //add swoosh
+                        SwooshForwardPlayed = true;
+                    }
                 }
                 else if (Shot05Time > 0) //repeat the above pattern for all the other functions -- Shot05 -- Pan Camera to the background shot
                 {
@@ -303,7 +319,11 @@ namespace Borealis
                     {
                         Camera.transform.localPosition = Vector3.LogErp(CameraPos04, CameraPos05, 1);
                     }
-                    ASource.PlayOneShot(SwooshBackward); //Play Swoosh Backward
+                    if (!SwooshBackwardPlayed)
+                    {
+                        ASource.PlayOneShot(SwooshBackward); //Play Swoosh Backward
+                        SwooshBackwardPlayed = true;
+                    }
                 }
                 else if (Shot07Time > 0) //repeat the above pattern for all the other functions -- Shot07
                 {

@@ -242,6 +242,7 @@ namespace Borealis
              S07ExitDoorStartPos = new Vector3(ExitDoor.transform.localPosition.x, ExitDoor.transform.localPosition.y, ExitDoor.transform.localPosition.z);
  
              Shot07MidTimerTrack = Shot07MidTimer;
+             Shot07EndTimerTrack = Shot07EndTimer;
  
              Shot08ATimerTrack = Shot08ATimer;
              Shot08BTimerTrack = Shot08BTimer;
@@ -360,6 +361,12 @@ namespace Borealis
                         audioSource.PlayOneShot(voiceline2);
                     }
 
+                    gameObject.transform.localPosition = MgrPosition04;
+                    CutsceneCamera.transform.localPosition = Vector3.Lerp(new Vector3(0.0f, 0.0f, 0.0f), CameraFinalPosition04, (zoomCamera04TimeTrack - zoomCamera04Time) / zoomCamera04TimeTrack);
+
+                    CutsceneCamera.transform.localRotation = CameraRotation04;
+                    gameObject.transform.localRotation = MgrRotation04;
+
                     zoomCamera04Time -= Time.deltaTime;
 
  
@@ -368,22 +375,13 @@ namespace Borealis
                 }
                 else if (Shot07MidTimer > 0f)
                 {
-                     // This block uses the zoom stage's finished countdown, so the progress
-                     // fraction is near 1 and the camera jumps close to CameraFinalPosition04
-                     // instead of moving smoothly.
+                     // Shot four was placed and zoomed in the stage before; this one starts
+                     // voice line three once.
                      if (PlayedVoiceLine03 == false)
                      {
-                         gameObject.transform.localPosition = MgrPosition04;
-                         CutsceneCamera.transform.localPosition = Vector3.Lerp(new Vector3(0.0f, 0.0f, 0.0f), CameraFinalPosition04, (zoomCamera04TimeTrack - zoomCamera04Time) / zoomCamera04TimeTrack);
-
-                         CutsceneCamera.transform.localRotation = CameraRotation04;
-                         gameObject.transform.localRotation = MgrRotation04;
-
                          PlayedVoiceLine03 = true;
                          audioSource.PlayOneShot(voiceline3);
                      }
-                    // The values set here replace the shot four placement made just above in the
-                    // same frame.
                     if (startedShot07 == false)
                     {
                         gameObject.transform.localPosition = S07CameraShotPos;

@@ -523,7 +523,7 @@ namespace Borealis
 					{
 						// This shot swings the purple door back from its open pose to its start
 						// pose.
-						audioSource.PlayOneShot(DoorOpen);
+						audioSource.PlayOneShot(DoorClose);
 						door2close = false;
 					}
 
