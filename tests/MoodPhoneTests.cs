@@ -64,6 +64,19 @@ public class MoodPhoneTests : PlayerRig
         Assert.True(happy >= 0 && sad > happy);
         Assert.Contains(Clip("rejectClip"), clips);
 
+        ObjectAbilities nearer = Thing("SmallBlock", new Vector3(0, 0, -10));
+        Engine.Step(Dt);
+        Assert.True(nearer.gameObject.GetComponent<OutLine>().enabled);
+        Assert.False(block.gameObject.GetComponent<OutLine>().enabled);
+        nearer.transform.position = new Vector3(0, 0, -100);
+        Make("Wall").AddComponent<Collider>().transform.position = new Vector3(0, 0, -10);
+        Engine.Step(Dt);
+        Assert.False(nearer.gameObject.GetComponent<OutLine>().enabled);
+        Assert.False(Get<GameObject>(phone, "abilityText").activeSelf);
+        Press(KeyCode.Q);
+        Press(KeyCode.Mouse0);
+        Assert.Equal("SmallBlock", nearer.objectTag);
+
         Press(KeyCode.Tab);
         Engine.Run(1f);
         Assert.False(phone.isControllerActive());

@@ -128,6 +128,10 @@ public class PickUpTests : PlayerRig
         GameObject second = PickUp(Block("StoneBlock", new Vector3(32, 0, 0)));
         Assert.Same(second, inventory.GetCurrentSlotItem());
         Press(KeyCode.Alpha1);
+        Press(KeyCode.Alpha3);
+        Engine.Run(0.6f);
+        Assert.False(second.activeSelf);
+        Press(KeyCode.Alpha1);
         Engine.Run(1.2f);
         Assert.True(first.activeSelf);
         Assert.False(second.activeSelf);
@@ -300,6 +304,11 @@ public class PickUpTests : PlayerRig
 
         Engine.Run(1.1f);
         Press(KeyCode.E);
+        Assert.Null(inventory.GetCurrentSlotItem());
+        Assert.NotSame(player, crate.transform.parent);
+
+        manager.SaveAll();
+        manager.LoadAll();
         Assert.Null(inventory.GetCurrentSlotItem());
         Assert.NotSame(player, crate.transform.parent);
     }

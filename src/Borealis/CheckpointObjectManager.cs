@@ -48,6 +48,8 @@ namespace Borealis
 
         public void SaveAll()
         {
+            // The inventory's snapshot is taken at every save, also when no item is held.
+            inventory.CheckStateOfSlots();
             for (int i = 0; i < registeredObjects.Count; i++)
             {
                 registeredObjects[i].SaveState();

@@ -185,6 +185,12 @@ namespace Borealis
 
                        // Save old and new objects to progress on their scale change
 
+            // An item still shrinking from the last switch is hidden now, and the new animation
+            // starts from the beginning.
+            if (oldObjectToHide != null && animationState == AnimationState.Shrinking)
+                oldObjectToHide.SetActive(false);
+            timePassed = 0;
+
             oldObjectToHide = inventorySlots[currentSlotIndex];
             newObjectToShow = inventorySlots[slotIndex];
 
@@ -293,8 +299,8 @@ namespace Borealis
 
         /// <summary>
         /// This snapshots the selected index and slot references for RestoreInventory.
-        /// isSlot_N_Empty is set true when that slot holds an object. An empty slot leaves any
-        /// earlier slotRef in place.
+        /// isSlot_N_Empty is set true when that slot holds an object. An empty slot clears its
+        /// slotRef, so nothing dropped since an earlier snapshot is restored.
         /// </summary>
         public void CheckStateOfSlots()
         {
@@ -309,6 +315,7 @@ namespace Borealis
             else
             {
                 isSlot_1_Empty = false;
+                slotRef1 = null;
             }
             if (inventorySlots[1] != null)
             {
@@ -318,6 +325,7 @@ namespace Borealis
             else
             {
                 isSlot_2_Empty = false;
+                slotRef2 = null;
             }
             if (inventorySlots[2] != null)
             {
@@ -327,6 +335,7 @@ namespace Borealis
             else
             {
                 isSlot_3_Empty = false;
+                slotRef3 = null;
             }
 
         }
@@ -478,9 +487,9 @@ namespace Borealis
                     }
                     else // random assignments
                     {
-                        // An object without GrabObject takes its icon from a newly constructed
-                        // RandomizeMaterial, and the icon is hidden if that has no sprite.
-                        RandomizeMaterial randomizeMaterial = new RandomizeMaterial();
+                        // An object without GrabObject takes its icon from its own
+                        // RandomizeMaterial, and the icon is hidden if it has none or no sprite.
+                        RandomizeMaterial randomizeMaterial = inventorySlots[i].GetComponent<RandomizeMaterial>();
                         if (randomizeMaterial != null && randomizeMaterial.objectUISprite != null)
                         {
                             Debug.Log("Setting Balloon");

@@ -437,12 +437,13 @@ namespace Borealis
                 uiScript.ClearMessage();
             }
 
-	    // E is not consumed here, so the same press can also reach the grab check below.
+	    // E is consumed here: the interact flag keeps the same press from the grab check below.
 	    if (isObjectiveInRange)
 	    {
 	        if (Input.GetKeyDown(KeyCode.E))
 	        {
 	            HandleObjectiveInteraction();
+	            interact = true;
 	        }
 	    }
 
@@ -518,11 +519,12 @@ namespace Borealis
                 dragObject.MoveWithPlayer();
             }
 
-            // Using the remote forgets the highlighted object but leaves its outline enabled.
+            // Using the remote turns the highlighted object's outline off and forgets it.
             if (rc.isControllerActive())
             {
                 if (lastHighlightedObject != null)
                 {
+                    RemoveHighlight();
                     lastHighlightedObject = null;
                 }
             }

@@ -216,14 +216,16 @@ namespace Borealis
             Ray ray = new Ray(playerCamera.transform.position, playerCamera.transform.forward);
             RaycastHit hit;
 
-            // Shoots a raycast and passes through all the objects except DetectObjects items.
-            if (Physics.Raycast(ray, out hit, remoteDistance, ~detectObjLayerMask)) 
+            // Shoots a raycast and passes through all the objects except DetectObjects items. A hit
+            // on an object without abilities clears the target like a miss.
+            if (Physics.Raycast(ray, out hit, remoteDistance, ~detectObjLayerMask) && hit.collider.gameObject.HasComponent<ObjectAbilities>()) 
             {
                 if (hit.collider.gameObject.HasComponent<ObjectAbilities>())
                 {
                     ObjectAbilities objectAbilities = hit.collider.gameObject.GetComponent<ObjectAbilities>();
                     if (objectAbilities != null)
                     {
+                        RemoveHighlightObj(); // the outline leaves the object aimed at before
                         lastHighlightedObject = hit.transform.gameObject;
                         if (!isUIShown)
                         {
