@@ -3,7 +3,7 @@ using Borealis;
 
 /// <summary>
 /// Throttles rat voice lines: one shared clock, a 5 second gap between any lines, a cooldown per
-/// line type, and only the nearest rat speaks.
+/// line type, and only the nearest rat that is still calling speaks.
 /// </summary>
 public static class RatSoundManager
 {
@@ -40,10 +40,11 @@ public static class RatSoundManager
         // Every rat shares the static state, so all reads and writes happen under one lock.
         lock (lockObj)
         {
-            // Each rat sums its own time from dt and the shared clock is the furthest of them, so
-            // it gains the frame's time once however many rats call.
+            // Each rat sums its own time from dt, caught up first to the shared clock's last frame
+            // (a new rat, or one back from a pause), and the shared clock is the furthest of them,
+            // so it gains the frame's time once however many rats call, and goes on when one stops.
             ratTimes.TryGetValue(ratId, out float ratTime);
-            ratTimes[ratId] = ratTime + dt;
+            ratTimes[ratId] = System.Math.Max(ratTime, globalTime - dt) + dt;
             if (ratTimes[ratId] > globalTime) globalTime = ratTimes[ratId];
 
             // Check global delay first
@@ -56,11 +57,12 @@ public static class RatSoundManager
             // Determine which rat is closest
             ulong closestRat = 0;
             // Rats 100 units or more away never win; if none is closer, closestRat stays 0 and a
-            // rat whose id is 0 may still speak.
+            // rat whose id is 0 may still speak. A rat that has not called for a second (stopped
+            // or destroyed) no longer counts.
             float minDistance = 100f;
             foreach (var kvp in ratDistances)
             {
-                if (kvp.Value < minDistance)
+                if (kvp.Value < minDistance && globalTime - ratTimes[kvp.Key] < 1f)
                 {
                     minDistance = kvp.Value;
                     closestRat = kvp.Key;

@@ -105,8 +105,13 @@ public class EnemiesTests : PlayerRig
         player.transform.position = new Vector3(0, 0, 20);
         Engine.Run(3.5f);
         Assert.Single(Voice(nearest));
+        EnemyStorage late = Rat(new Vector3(-40, 0, 0), new Vector3(-40, 0, 30), new Vector3(-40, 0, -30));
         Engine.Run(1f);
         Assert.Equal(nearest.ratAttackSound1, Voice(nearest).Last());
+
+        nearest.gameObject.SetActive(false);
+        Engine.Run(40f);
+        Assert.NotEmpty(Voice(late));
     }
 
     [Fact]
@@ -129,6 +134,15 @@ public class EnemiesTests : PlayerRig
         rat.transform.rotation = new Vector3(0, 180, 0);
         Engine.Step(Dt);
         Assert.True(rat.transform.position.z < 0f);
+
+        wall.SetActive(true);
+        wall.transform.position = new Vector3(0, 0, -3);
+        rat.transform.position = Vector3.zero;
+        rat.transform.rotation = new Vector3(0, 180, 0);
+        player.transform.position = new Vector3(0, 0, -6);
+        rat.gameObject.GetComponent<BehaviourTree>().root = new L_MoveTowardsTarget2();
+        Engine.Step(Dt);
+        Assert.Empty(injuredSounds());
     }
 
     List<PlayedClip> injuredSounds() => controller.playerAudioManager.audioSource.played;

@@ -34,6 +34,14 @@ public class PlayerTests : PlayerRig
         Engine.Step(Dt);
         Engine.Step(Dt);
         Assert.Same(controller.idleAnimation, controller.animatorComponent.currentAnimation);
+
+        Engine.Reset();
+        BuildPlayer();
+        controller.walkParticles = null;
+        Hold(0.5f, KeyCode.W);
+        Hold(0.1f);
+        Assert.True(player.transform.position.z < -2f);
+        Assert.Same(controller.idleAnimation, controller.animatorComponent.currentAnimation);
     }
 
     [Fact]

@@ -200,7 +200,9 @@ namespace Borealis
 				return;
 			}
 
-			// 6) Chase the player while the Gnome is within boundaries
+			// 6) Chase the player while the Gnome is within boundaries. The direction is flattened
+			// before it is normalized, so the step on the ground is the full moveSpeed.
+			direction.y = 0.0f;
 			if (direction.sqrMagnitude > 1e-6f)
             {
 				direction = direction.normalized;
@@ -210,10 +212,6 @@ namespace Borealis
 				base.OnFailure();
 				return;
             }
-			
-			// Normalized before y is zeroed, so a height difference makes the horizontal step
-			// shorter than moveSpeed.
-			direction.y = 0.0f;
 
 			var controller = gameobject.GetComponent<CharacterController>();
 			// Scaled by dt, so moveSpeed is in units per second.

@@ -127,8 +127,8 @@ namespace Borealis
 
             // Only x and z are checked. The rat's height does not matter for the boundary.
             bool inBoundary = currentPosition.x >= boundaryMin.x && currentPosition.x <= boundaryMax.x && currentPosition.z >= boundaryMin.z && currentPosition.z <= boundaryMax.z;
-            // Step 3: Knock the player back when close enough
-            if (distanceToPlayer <= stopChasingDistance && inBoundary)
+            // Step 3: Knock the player back when close enough and in sight
+            if (distanceToPlayer <= stopChasingDistance && inBoundary && targetFoundP)
             {
                 // The blackboard flag stops the knockback from being applied again on later frames
                 // while it is still true.
@@ -156,6 +156,9 @@ namespace Borealis
                 return;
             }
 
+            // Flattened before it is normalized, so the step on the ground is the full moveSpeed.
+            direction.y = 0;
+
             // Normalize if the direction vector for precision and correctness to avoid runtime errors
             if (direction.sqrMagnitude > 1e-6f)
             {
@@ -169,8 +172,6 @@ namespace Borealis
 
             EnemyStorage ai = gameobject.GetComponent<EnemyStorage>();
             ai.SetAnimation("chasing");
-
-            direction.y = 0;
 
             // The move is scaled by dt, so moveSpeed is in units per second.
             gameobject.GetComponent<CharacterController>().Move(direction * moveSpeed * dt);

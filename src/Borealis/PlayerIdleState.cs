@@ -24,11 +24,13 @@ namespace Borealis
             idleTimer = 0f;
 
             if(walkParticleSystem != null)
+            {
                 Debug.Log("Idle, no particle");
 
-            ParticleSystem walkParticle = walkParticleSystem.GetComponent<ParticleSystem>();
-            particleDelayTimer = 0f;
-            shouldStopParticles = true;
+                ParticleSystem walkParticle = walkParticleSystem.GetComponent<ParticleSystem>();
+                particleDelayTimer = 0f;
+                shouldStopParticles = true;
+            }
         }
 
         public override void Update()

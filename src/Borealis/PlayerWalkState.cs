@@ -20,11 +20,13 @@ namespace Borealis
 			animatorComponent.currentAnimation = walkAnimation;
 
 			if(walkParticleSystem != null)
+			{
 				Debug.Log("walk, have particle");
 
-			ParticleSystem walkParticle = walkParticleSystem.GetComponent<ParticleSystem>();
-			walkParticle.startLifeTime = 0.5f;
-			walkParticle.Start();
+				ParticleSystem walkParticle = walkParticleSystem.GetComponent<ParticleSystem>();
+				walkParticle.startLifeTime = 0.5f;
+				walkParticle.Start();
+			}
 		}
 
 		public override void Update()
