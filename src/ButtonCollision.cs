@@ -31,8 +31,8 @@ public class ButtonCollision : MonoBehaviour
             stackList.Add(other.gameObject);
         } else if (other.gameObject.HasComponent<ObjectAbilities>())
         {
-            ObjectAbilities g = other.gameObject.GetComponent<ObjectAbilities>();
-            if (g.objectTag == "BigBlock")
+            ObjectAbilities abilities = other.gameObject.GetComponent<ObjectAbilities>();
+            if (abilities.objectTag == "BigBlock")
             {
                 stackList.Add(other.gameObject);
             }

@@ -40,23 +40,22 @@ public class MultiColorButton : MonoBehaviour
         }
         else if (other.gameObject.HasComponent<ObjectAbilities>())
         {
-            ObjectAbilities g = other.gameObject.GetComponent<ObjectAbilities>();
-            if (g.objectTag != "BigBlock") return;
+            ObjectAbilities abilities = other.gameObject.GetComponent<ObjectAbilities>();
+            if (abilities.objectTag != "BigBlock") return;
 
-            // A BigBlock without BlockCheck makes f null; it then matches no colour below.
-            BlockCheck f = other.gameObject.GetComponent<BlockCheck>();
+            // A BigBlock without BlockCheck makes blockCheck null; it then matches no colour below.
+            BlockCheck blockCheck = other.gameObject.GetComponent<BlockCheck>();
             
             // With no colour flag set, any BigBlock presses the button.
             if (BlockA == true || BlockB == true || BlockC == true)
             {
                 bool PotentialValid = false;
-                string bName = other.gameObject.name;
                 
                 //Checking which block type registers to the button.
-                Debug.Log(f?.BlockTag, 57);
-                if (BlockA == true && f?.BlockTag == "BlockA") PotentialValid = true;
-                else if (BlockB == true && f?.BlockTag == "BlockB") PotentialValid = true;
-                else if (BlockC == true && f?.BlockTag == "BlockC") PotentialValid = true;
+                Debug.Log(blockCheck?.BlockTag, 57);
+                if (BlockA == true && blockCheck?.BlockTag == "BlockA") PotentialValid = true;
+                else if (BlockB == true && blockCheck?.BlockTag == "BlockB") PotentialValid = true;
+                else if (BlockC == true && blockCheck?.BlockTag == "BlockC") PotentialValid = true;
 
                 // If the block doesn't match the required color, return without adding to stackList.
                 if (!PotentialValid)

@@ -44,9 +44,9 @@ public class PowerButton : MonoBehaviour
         }
         else if (other.gameObject.GetComponent<ObjectAbilities>() != null)
         {
-            ObjectAbilities g = other.gameObject.GetComponent<ObjectAbilities>();
+            ObjectAbilities abilities = other.gameObject.GetComponent<ObjectAbilities>();
             // Any other object tag leaves the button untouched.
-            if (g.objectTag == "BigBlock")
+            if (abilities.objectTag == "BigBlock")
             {
                 hasItTriggered = true;
                 UnpressedButton.SetActive(false);

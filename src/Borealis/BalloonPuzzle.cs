@@ -414,8 +414,6 @@ namespace Borealis
 
             foreach(ulong id in Positions.Keys)
             {
-                GameObject obj = new GameObject(id);
-
                 //Store position in list;
                 savePositions.Add(Positions[id]);
             }

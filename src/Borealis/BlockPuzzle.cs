@@ -77,7 +77,7 @@ namespace Borealis
 
         /// <summary>
         /// Start records where the lid and crystal begin, because the open animation lerps from
-        /// those points. The lists built here are never stored.
+        /// those points.
         /// </summary>
         public override void Start()
         {
@@ -85,21 +85,15 @@ namespace Borealis
             LidOriginalPosition = new Vector3(Lid.transform.position.x, Lid.transform.position.y, Lid.transform.position.z);
             CrystalOriginalPosition = new Vector3(Crystal.transform.position.x, Crystal.transform.position.y, Crystal.transform.position.z);
 
-            List<Material> orginalMaterial = new List<Material>();
             Blocks = new List<GameObject>();
             Positions = new Dictionary<ulong, Vector3>();
             Blocks.Add(Block01);
             Blocks.Add(Block02);
             Blocks.Add(Block03);
 
-            List<Vector3> Original1 = new List<Vector3>();
             position1 = new Vector3(Block01.transform.position.x, Block01.transform.position.y, Block01.transform.position.z);
             position2 = new Vector3(Block02.transform.position.x, Block02.transform.position.y, Block02.transform.position.z);
             position3 = new Vector3(Block03.transform.position.x, Block03.transform.position.y, Block03.transform.position.z);
-
-            Original1.Add(position1);
-            Original1.Add(position2);
-            Original1.Add(position3);
 
         }
 

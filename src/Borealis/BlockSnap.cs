@@ -26,11 +26,11 @@ namespace Borealis
         }
         private void CheckDistance(GameObject platform, Vector3 currentPosition)
         {
-            float y = Vector3.Distance(currentPosition, platform.transform.localPosition);
+            float distance = Vector3.Distance(currentPosition, platform.transform.localPosition);
 
             // Snap radius is twice the platform's x scale, e.g. a scale of 1.5 snaps within 3
             // units, measured in 3D including y.
-            if (y < platform.transform.localScale.x * 2)
+            if (distance < platform.transform.localScale.x * 2)
             {
                 transform.localPosition = new Vector3(platform.transform.localPosition.x, transform.localPosition.y,
                     platform.transform.localPosition.z);

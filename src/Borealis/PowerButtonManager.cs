@@ -321,14 +321,14 @@ namespace Borealis
                 // When an item is held, the ray is cast 1 unit higher, for 1.5 units above the ray
                 // origin in total.
                 origin += new Vector3(0f, 1f, 0f);
-            } else origin += new Vector3(0f, 0f, 0f);
+            }
 
             //check if it is a block and can it interact with the block (if the player is holding an item)
-            if (Physics.Raycast(origin, direction, out RaycastHit hit2, pickUp.interactionDistance, pickUp.defaultLayerMask))
+            if (Physics.Raycast(origin, direction, out RaycastHit defaultHit, pickUp.interactionDistance, pickUp.defaultLayerMask))
             {
                 // This check holds for any object that was hit, so any hit on the default layer
                 // while holding an item shows CannotDrop.
-                if (hit2.transform.gameObject.HasComponent<Transform>())
+                if (defaultHit.transform.gameObject.HasComponent<Transform>())
                 {
                     if (inventorySystem.GetCurrentSlotItem() != null)
                     {
@@ -1129,8 +1129,7 @@ namespace Borealis
         /// </summary>
         public override void Update()
         {
-            float deltaTime = Time.deltaTime;
-            stateTimer += deltaTime;
+            stateTimer += Time.deltaTime;
 
             // Skip conditions
             if (Input.GetKeyDown(KeyCode.Space) ||

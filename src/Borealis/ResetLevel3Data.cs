@@ -83,15 +83,15 @@ namespace Borealis
                 if (allObjects[i].HasComponent<ObjectAbilities>()) //if the object has object abilities...
                 {
                     //get object abilities
-                    ObjectAbilities so1 = allObjects[i].GetComponent<ObjectAbilities>();
+                    ObjectAbilities abilities = allObjects[i].GetComponent<ObjectAbilities>();
 
                     // Only objects tagged BigBlock are switched back to small; objects with other
                     // tags keep the tag and flags they have now.
-                    if (so1.objectTag == "BigBlock") //if they are big (not going to use current regardless as they are big whenever they want to be(excluding the target zones, however their tag will be swapped so the below listed should be unexpected)
+                    if (abilities.objectTag == "BigBlock") //if they are big (not going to use current regardless as they are big whenever they want to be(excluding the target zones, however their tag will be swapped so the below listed should be unexpected)
                     {
-                        so1.objectTag = "SmallBlock"; //set tag to small
-                        so1.blockChangeToSmall = true; //enable block change small to big true
-                        so1.isBig = false; //not big
+                        abilities.objectTag = "SmallBlock"; //set tag to small
+                        abilities.blockChangeToSmall = true; //enable block change small to big true
+                        abilities.isBig = false; //not big
                         allObjects[i].transform.UpdateScale(); //update its scale
                     }
                 }
