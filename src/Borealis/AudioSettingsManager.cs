@@ -251,24 +251,21 @@ namespace Borealis
         }
 
         //num = 0 //master, 1 = music, 2 = sfx
-        public void InitVolumeSlider(int num, Slider gammaSlider)
+        public void InitVolumeSlider(int num, Slider volumeSlider)
         {
             if (num == 0)
             {
-                float temp = masterVolume / 100f;
-                gammaSlider.Init(temp);
+                volumeSlider.Init(masterVolume / 100f);
                 MasterNum.text = masterVolume.ToString();
             }
             else if (num == 1)
             {
-                float temp = musicVolume / 100f;
-                gammaSlider.Init(temp);
+                volumeSlider.Init(musicVolume / 100f);
                 MusicNum.text = musicVolume.ToString();
             }
             else if (num == 2)
             {
-                float temp = sfxVolume / 100f;
-                gammaSlider.Init(temp);
+                volumeSlider.Init(sfxVolume / 100f);
                 SFXNum.text = sfxVolume.ToString();
             }
 

@@ -368,7 +368,7 @@ namespace Borealis
                             UI ui = gameObject.GetComponent<UI>();
                             // Each dropped puzzle block adds 1 to the UI puzzle count.
                             // RestoreInventory subtracts 1 for each puzzle block it puts back.
-                            ui.SetNumOfPuzzle(1);
+                            ui.SubtractNumOfPuzzle(1);
                         }
                         else
                         {
@@ -410,7 +410,7 @@ namespace Borealis
                 if (inventorySlots[0].name.Contains("PuzzleBlock"))
                 {
                     // This undoes the +1 that DropAllObject added for this puzzle block.
-                    uiobj.SetNumOfPuzzle(-1);
+                    uiobj.SubtractNumOfPuzzle(-1);
                 }
                 
             }
@@ -422,7 +422,7 @@ namespace Borealis
                 inventorySlots[1].transform.parent = playerTransform.gameObject;
                 if (inventorySlots[1].name.Contains("PuzzleBlock"))
                 {
-                    uiobj.SetNumOfPuzzle(-1);
+                    uiobj.SubtractNumOfPuzzle(-1);
                 }
             }
             if (slotRef3 != null)
@@ -433,7 +433,7 @@ namespace Borealis
                 inventorySlots[2].transform.parent = playerTransform.gameObject;
                 if (inventorySlots[2].name.Contains("PuzzleBlock"))
                 {
-                    uiobj.SetNumOfPuzzle(-1);
+                    uiobj.SubtractNumOfPuzzle(-1);
                 }
             }
 

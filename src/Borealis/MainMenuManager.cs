@@ -166,8 +166,6 @@ namespace Borealis
                 float shakeY = Mathf.PerlinNoise(0f, accumTime * shakeSpeed) * 2f - 1f;
                 float shakeZ = Mathf.PerlinNoise(accumTime * shakeSpeed, accumTime * shakeSpeed) * 2f - 1f;
 
-                Vector3 shake = new Vector3(shakeX, shakeY, shakeZ) * shakeIntensity;
-
                 camera.transform.localPosition = cameraStartPos + new Vector3(shakeX, shakeY, shakeZ) * shakeIntensity;
                 camera.transform.localRotation = cameraStartRot + (new Vector3(shakeX * shakeIntensity, shakeY * shakeIntensity, shakeZ * shakeIntensity));
             }

@@ -220,10 +220,10 @@ namespace Borealis
         }
 
         /// <summary>
-        /// Despite the name this subtracts, and nothing stops the result going below zero. For
-        /// example 3 - 2 gives 1.
+        /// Subtracts num from the count, and nothing stops the result going below zero. For example
+        /// 3 - 2 gives 1.
         /// </summary>
-        public void SetNumOfPuzzle(int num)
+        public void SubtractNumOfPuzzle(int num)
         {
             NumOfPuzzleCollected -= num;
         }
