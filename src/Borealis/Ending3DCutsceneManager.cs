@@ -267,7 +267,7 @@ namespace Borealis
 					CutsceneCamera.transform.localRotation = Vector3.Lerp(CameraInitialRotation, Shot02CameraRotation, LerpAmt);
 				} else if(Shot03Time > 0.0f) {
 					// This shot only uses up its time as a pause; nothing moves.
-					float LerpAmt = CalculateLerpAmt(Shot03TimeFixed,ref Shot03Time);
+					CalculateLerpAmt(Shot03TimeFixed,ref Shot03Time);
 				} else if(Shot04Time > 0.0f){
 					// The camera jumps straight to the Shot03 framing, and Shot05 starts its move
 					// from there.
@@ -342,10 +342,10 @@ namespace Borealis
 				}
 				else if(Shot06BTime > 0.0f) {
 					subtitle.text = "";
-					float LerpAmt = CalculateLerpAmt(Shot06BTimeFixed,ref Shot06BTime); 
+					CalculateLerpAmt(Shot06BTimeFixed,ref Shot06BTime); 
 				}	
 				else if(Shot06DTime > 0.0f) {
-					float LerpAmt = CalculateLerpAmt(Shot06DTimeFixed,ref Shot06DTime); 
+					CalculateLerpAmt(Shot06DTimeFixed,ref Shot06DTime); 
 					Mash01.activeSelf = false;
 					Mash02.activeSelf = true;
 					

@@ -288,7 +288,7 @@ namespace Borealis
 			// that drives CurrentTime below zero is still under 1. Each shot therefore snaps to
 			// its end state once its time goes negative.
 			CurrentTime -= Time.deltaTime;
-			return ((float)interval/(float)IntervalAmount);
+			return ((float)interval/IntervalAmount);
 		}
 
 		// Update is called once per frame
@@ -604,7 +604,7 @@ namespace Borealis
 				{
 					// Pause shot: the timer runs, but nothing changes on screen. The same applies
 					// to shots 12, 14 and 21.
-					float Interval = CalculateLerpAmt(Shot10TimeFixed, ref Shot10Time, Shot10Interval);
+					CalculateLerpAmt(Shot10TimeFixed, ref Shot10Time, Shot10Interval);
 				}
 				else if (Shot11Time > 0.0f)
 				{
@@ -633,7 +633,7 @@ namespace Borealis
 				}
 				else if (Shot12Time > 0.0f)
 				{
-					float Interval = CalculateLerpAmt(Shot12TimeFixed, ref Shot12Time, Shot12Interval);
+					CalculateLerpAmt(Shot12TimeFixed, ref Shot12Time, Shot12Interval);
 				}
 				else if (Shot13Time > 0.0f)
 				{
@@ -662,7 +662,7 @@ namespace Borealis
 				}
 				else if (Shot14Time > 0.0f)
 				{
-					float Interval = CalculateLerpAmt(Shot14TimeFixed, ref Shot14Time, Shot14Interval);
+					CalculateLerpAmt(Shot14TimeFixed, ref Shot14Time, Shot14Interval);
 				}
 				else if (Shot15Time > 0.0f)
 				{
@@ -755,7 +755,7 @@ namespace Borealis
 				}
 				else if (Shot17Time > 0.0f && jumpNum > 0)
 				{
-					float Interval = CalculateLerpAmt(Shot17TimeFixed, ref Shot17Time, Shot17Interval);
+					CalculateLerpAmt(Shot17TimeFixed, ref Shot17Time, Shot17Interval);
 
 					if (Shot17Time < 0.0f)
 					{
@@ -828,7 +828,7 @@ namespace Borealis
 				}
 				else if (Shot21Time > 0.0f)
 				{
-					float Interval = CalculateLerpAmt(Shot21TimeFixed, ref Shot21Time, Shot21Interval);
+					CalculateLerpAmt(Shot21TimeFixed, ref Shot21Time, Shot21Interval);
 				}
 				else if (Shot22Time > 0.0f)
 				{

@@ -907,8 +907,8 @@ namespace Borealis
                     Subtitle2.text = "";
                     // Alpha rises linearly from 0 to 1 over the fade. With 4 s total and 1 s left
                     // it is 0.75. Clamp01 keeps it in range on the final overshooting frame.
-                    float cx = Mathf.Clamp01(1f - shot19Time/shot19TimeTrack);
-                    CutSceneFade.color = new Color(0,0,0,cx);
+                    float alpha = Mathf.Clamp01(1f - shot19Time/shot19TimeTrack);
+                    CutSceneFade.color = new Color(0,0,0,alpha);
                     shot19Time -= Time.deltaTime;
                 }
                 else

@@ -256,9 +256,9 @@ namespace Borealis
                     float LerpAmt = CalculateLerpAmt(ref Shot04Time, Shot04TimeFixed); //CamShot03 Lerp Amt
                     // Rotation uses its own 0.5 second timer, so the camera turns fast while the
                     // move takes the whole shot.
-                    float LerpAMtR = CalculateLerpAmt(ref Shot04RTime, Shot04RTimeFixed); //rotation lerp amt
+                    float LerpAmtR = CalculateLerpAmt(ref Shot04RTime, Shot04RTimeFixed); //rotation lerp amt
                     Camera.transform.localPosition = Vector3.LogErp(CameraPos02, CameraPos03, LerpAmt); //perform lerps towards dr. hollow
-                    Camera.transform.localRotation = Vector3.Lerp(CameraRot02, CameraRot03, LerpAMtR);
+                    Camera.transform.localRotation = Vector3.Lerp(CameraRot02, CameraRot03, LerpAmtR);
 
                     //set to lerped position before setting to final position so no odd bugs occur
                     if (Shot04Time < 0)
@@ -328,7 +328,7 @@ namespace Borealis
                 else if (Shot07Time > 0) //repeat the above pattern for all the other functions -- Shot07
                 {
                     // Just burns three seconds as a pause; the result is unused.
-                    float LerpAmt = CalculateLerpAmt(ref Shot07Time, Shot07TimeFixed); //not important
+                    CalculateLerpAmt(ref Shot07Time, Shot07TimeFixed); //not important
                 }
                 else if (Shot08Time > 0) //repeat the above pattern for all the other functions -- Shot08
                 {
@@ -341,7 +341,7 @@ namespace Borealis
                     }
 
                     subtitle.text = "I won't let you take away emotions, Dr Hollow.";
-                    float LerpAmt = CalculateLerpAmt(ref Shot08Time, Shot08TimeFixed); //although not used, Calculate anyway
+                    CalculateLerpAmt(ref Shot08Time, Shot08TimeFixed); //although not used, Calculate anyway
                     Camera.transform.localPosition = CameraPos06; //locations of end camera position
                     Camera.transform.localRotation = CameraRot06;
                 }
