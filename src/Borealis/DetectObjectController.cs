@@ -13,11 +13,11 @@ namespace Borealis
 		[Header("reference to remote controller")]
 		public RemoteContoller rc_ref;
 
-		private List<GameObject> ListOfDumbIdeas;
+		private List<GameObject> nearbyObjects;
 
         public override void Awake()
         {
-			ListOfDumbIdeas = new List<GameObject>();
+			nearbyObjects = new List<GameObject>();
         }
         public override void OnTriggerEnter(Collider other)
 		{
@@ -28,7 +28,7 @@ namespace Borealis
 				rc_ref.isObjAbilityNear = true;
 				// Adds a duplicate if the same object enters twice; the exit handler removes only
 				// one entry.
-				ListOfDumbIdeas.Add(other.gameObject);
+				nearbyObjects.Add(other.gameObject);
 			}
 		}
 		public override void OnTriggerExit(Collider other)
@@ -38,11 +38,11 @@ namespace Borealis
 				var obj = other.gameObject.GetComponent<ObjectAbilities>();
 
 				//remove the item from the list
-				for (int i = 0; i < ListOfDumbIdeas.Count; ++i)
+				for (int i = 0; i < nearbyObjects.Count; ++i)
 				{
-					if (ListOfDumbIdeas[i] == obj.gameObject) 
+					if (nearbyObjects[i] == obj.gameObject) 
 					{ 
-						ListOfDumbIdeas.RemoveAt(i);
+						nearbyObjects.RemoveAt(i);
 						break;
 					}
 				}
@@ -51,7 +51,7 @@ namespace Borealis
 				obj.onIndicator = false;
 
 				// The flag clears only when the last tracked object has left.
-				if (ListOfDumbIdeas.Count == 0)
+				if (nearbyObjects.Count == 0)
 				{
 					rc_ref.isObjAbilityNear = false;
 				}

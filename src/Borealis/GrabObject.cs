@@ -168,8 +168,7 @@ namespace Borealis
 
         public string GetHandedness(GrabObject grabObject)
         {
-            GameObject gameObject = grabObject.gameObject;
-            if (gameObject.name.Contains("Block"))
+            if (grabObject.gameObject.name.Contains("Block"))
             {
                 return "Two-Handed";
             }

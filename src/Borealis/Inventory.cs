@@ -74,9 +74,9 @@ namespace Borealis
         private Sprite[] defaultUISprites;
 
         // Saved inventory state
-        private bool isSlot_1_Empty;
-        private bool isSlot_2_Empty;
-        private bool isSlot_3_Empty;
+        private bool isSlot_1_Filled;
+        private bool isSlot_2_Filled;
+        private bool isSlot_3_Filled;
         private int saved_index;
         private GameObject slotRef1;
         private GameObject slotRef2;
@@ -299,7 +299,7 @@ namespace Borealis
 
         /// <summary>
         /// This snapshots the selected index and slot references for RestoreInventory.
-        /// isSlot_N_Empty is set true when that slot holds an object. An empty slot clears its
+        /// isSlot_N_Filled is set true when that slot holds an object. An empty slot clears its
         /// slotRef, so nothing dropped since an earlier snapshot is restored.
         /// </summary>
         public void CheckStateOfSlots()
@@ -309,32 +309,32 @@ namespace Borealis
 
             if (inventorySlots[0] != null)
             {
-                isSlot_1_Empty = true;
+                isSlot_1_Filled = true;
                 slotRef1 = inventorySlots[0];
             }
             else
             {
-                isSlot_1_Empty = false;
+                isSlot_1_Filled = false;
                 slotRef1 = null;
             }
             if (inventorySlots[1] != null)
             {
-                isSlot_2_Empty = true;
+                isSlot_2_Filled = true;
                 slotRef2 = inventorySlots[1];
             }
             else
             {
-                isSlot_2_Empty = false;
+                isSlot_2_Filled = false;
                 slotRef2 = null;
             }
             if (inventorySlots[2] != null)
             {
-                isSlot_3_Empty = true;
+                isSlot_3_Filled = true;
                 slotRef3 = inventorySlots[2];
             }
             else
             {
-                isSlot_3_Empty = false;
+                isSlot_3_Filled = false;
                 slotRef3 = null;
             }
 
@@ -355,11 +355,10 @@ namespace Borealis
                     // We should not have any null objects in there
                     if (inventorySlots[i].HasComponent<GrabObject>())
                     {
-                        GrabObject tempGrabObject = inventorySlots[i].GetComponent<GrabObject>();
                         // The collider is enabled before Drop, so the dropped object collides
                         // again.
                         inventorySlots[i].GetComponent<Collider>().enabled = true;
-                        tempGrabObject.Drop();
+                        inventorySlots[i].GetComponent<GrabObject>().Drop();
                         // edit puzzle blocks
 
                         if (inventorySlots[i].name.Contains("PuzzleBlock"))
@@ -440,9 +439,8 @@ namespace Borealis
             if (inventorySlots[currentSlotIndex] != null)
             {
                 // Initialize grabObject only if script exists on game object and if slot has a game object
-                GrabObject tempGrabObject = inventorySlots[currentSlotIndex].GetComponent<GrabObject>();
-                grabObject = tempGrabObject;
-                pickUpObjects.SetGrabObject(tempGrabObject);
+                grabObject = inventorySlots[currentSlotIndex].GetComponent<GrabObject>();
+                pickUpObjects.SetGrabObject(grabObject);
                 // Set object to active before positioned on player
                 inventorySlots[currentSlotIndex].SetActive(true);
                 objectIsActive = true;

@@ -135,10 +135,6 @@ namespace Borealis
                 // in total, probably to clear the carried item.
                 rayOrigin += new Vector3(0f, 1f, 0f);
             }
-            else
-            {
-                rayOrigin += new Vector3(0f, 0f, 0f);
-            }
 
             RaycastHit hit;
             // Detect buttons behind grabbable objects
@@ -160,21 +156,21 @@ namespace Borealis
                 }
             }
             // Check for GrabObject
-            RaycastHit hit3;
-            if (Physics.Raycast(rayOrigin, rayDirection, out hit3, pickUp.interactionDistance, pickUp.pickUpLayerMask))
+            RaycastHit grabHit;
+            if (Physics.Raycast(rayOrigin, rayDirection, out grabHit, pickUp.interactionDistance, pickUp.pickUpLayerMask))
             {
-                if (hit3.transform.gameObject.HasComponent<GrabObject>())
+                if (grabHit.transform.gameObject.HasComponent<GrabObject>())
                 {
-                    if (hit3.transform.gameObject.HasComponent<ObjectAbilities>())
+                    if (grabHit.transform.gameObject.HasComponent<ObjectAbilities>())
                     {
                         if (inventorySystem.GetCurrentSlotItem() == null)
                         {
-                            ObjectAbilities objAbilityScript = hit3.transform.gameObject.GetComponent<ObjectAbilities>();
+                            ObjectAbilities objAbilityScript = grabHit.transform.gameObject.GetComponent<ObjectAbilities>();
                             // Objects tagged "BigBlock" are not offered for grabbing; with an
                             // empty hand they fall through to the later checks.
                             if (objAbilityScript.objectTag != "BigBlock")
                             {
-                                GrabObject grabObject = hit3.transform.gameObject.GetComponent<GrabObject>();
+                                GrabObject grabObject = grabHit.transform.gameObject.GetComponent<GrabObject>();
                                 if (pickUp.GetLastDetectedObject() == null) // Equivalent to IsNull
                                 {
                                     pickUp.HighlightObject(grabObject.gameObject);
@@ -202,7 +198,7 @@ namespace Borealis
                     {
                         if (inventorySystem.GetCurrentSlotItem() == null)
                         {
-                            GrabObject grabObject = hit3.transform.gameObject.GetComponent<GrabObject>();
+                            GrabObject grabObject = grabHit.transform.gameObject.GetComponent<GrabObject>();
                             if (pickUp.GetLastDetectedObject() == null && inventorySystem.GetCurrentSlotItem() == null) // Equivalent to IsNull
                             {
                                 pickUp.HighlightObject(grabObject.gameObject);
@@ -226,7 +222,7 @@ namespace Borealis
 
                     // Reached with an item in hand, or for a "BigBlock"; only the in-hand case
                     // reports CannotDrop, so an empty-handed "BigBlock" falls through.
-                    if (hit3.transform.gameObject.HasComponent<ObjectAbilities>())
+                    if (grabHit.transform.gameObject.HasComponent<ObjectAbilities>())
                     {
                         if (inventorySystem.GetCurrentSlotItem() != null)
                         {
@@ -244,14 +240,14 @@ namespace Borealis
                 }
             }
             // Check for trampoline
-            RaycastHit hit4;
-            if (Physics.Raycast(rayOrigin, rayDirection, out hit4, pickUp.interactionDistance, pickUp.trampolineLayerMask))
+            RaycastHit trampolineHit;
+            if (Physics.Raycast(rayOrigin, rayDirection, out trampolineHit, pickUp.interactionDistance, pickUp.trampolineLayerMask))
             {
-                if (hit4.transform.gameObject.HasComponent<PushAndPull>())
+                if (trampolineHit.transform.gameObject.HasComponent<PushAndPull>())
                 {
-                    pickUp.SetDragObject(hit4.transform.gameObject.GetComponent<PushAndPull>());
-                    pickUp.HighlightObject(hit4.transform.gameObject);
-                    pickUp.SetLastHighlightedObject(hit4.transform.gameObject);
+                    pickUp.SetDragObject(trampolineHit.transform.gameObject.GetComponent<PushAndPull>());
+                    pickUp.HighlightObject(trampolineHit.transform.gameObject);
+                    pickUp.SetLastHighlightedObject(trampolineHit.transform.gameObject);
                     pickUp.SetPrompts(MessagePrompt.Drag);
                     pickUp.SetDragObjInRange(true);
                     return true;
@@ -356,20 +352,20 @@ namespace Borealis
                 }
             }
             // Check for ObjectiveEvent
-            RaycastHit hit5;
-            if (Physics.Raycast(rayOrigin, rayDirection, out hit5, pickUp.interactionDistance, pickUp.objectiveLayerMask))
+            RaycastHit objectiveHit;
+            if (Physics.Raycast(rayOrigin, rayDirection, out objectiveHit, pickUp.interactionDistance, pickUp.objectiveLayerMask))
             {
-                if (hit5.transform.gameObject.HasComponent<ObjectiveEvent>())
+                if (objectiveHit.transform.gameObject.HasComponent<ObjectiveEvent>())
                 {
-                    pickUp.SetObjEvent(hit5.transform.gameObject.GetComponent<ObjectiveEvent>());
+                    pickUp.SetObjEvent(objectiveHit.transform.gameObject.GetComponent<ObjectiveEvent>());
                     if (inventorySystem.HasKey(pickUp.GetObjEvent().requiredKeyName))
                     {
                         // Only the purple key door gets the ObjYes prompt; objectives needing
                         // other keys are selected but not highlighted here.
                         if (pickUp.GetObjEvent().requiredKeyName == "PurpleKey")
                         {
-                            pickUp.SetLastHighlightedObject(hit5.transform.gameObject);
-                            pickUp.HighlightObject(hit5.transform.gameObject);
+                            pickUp.SetLastHighlightedObject(objectiveHit.transform.gameObject);
+                            pickUp.HighlightObject(objectiveHit.transform.gameObject);
                             pickUp.SetPrompts(MessagePrompt.ObjYes);
                             pickUp.SetIsObjectiveInRange(true);
                         }
@@ -377,8 +373,8 @@ namespace Borealis
 
                     if (pickUp.GetObjEvent().gameObject.name == "Crystal_BtmLeft")
                     {
-                        pickUp.SetLastHighlightedObject(hit5.transform.gameObject);
-                        pickUp.HighlightObject(hit5.transform.gameObject);
+                        pickUp.SetLastHighlightedObject(objectiveHit.transform.gameObject);
+                        pickUp.HighlightObject(objectiveHit.transform.gameObject);
 
                         // The crystal is taken during detection, so it depends on detection
                         // running that frame, which the temp message can block.
@@ -443,26 +439,26 @@ namespace Borealis
                     return true;
                 }
             }
-            RaycastHit hit6;
+            RaycastHit hintHit;
             //Check for hint
-            if (Physics.Raycast(rayOrigin, rayDirection, out hit6, pickUp.interactionDistance, pickUp.hintLayerMask))
+            if (Physics.Raycast(rayOrigin, rayDirection, out hintHit, pickUp.interactionDistance, pickUp.hintLayerMask))
             {
-                pickUp.SetHintObj(hit6.transform.gameObject.GetComponent<Hint>());
-                pickUp.HighlightObject(hit6.transform.gameObject);
-                pickUp.SetLastHighlightedObject(hit6.transform.gameObject);
+                pickUp.SetHintObj(hintHit.transform.gameObject.GetComponent<Hint>());
+                pickUp.HighlightObject(hintHit.transform.gameObject);
+                pickUp.SetLastHighlightedObject(hintHit.transform.gameObject);
                 pickUp.SetPrompts(MessagePrompt.Hint);
                 Debug.Log("Hint Object Name: " + pickUp.GetHintObj().name);
 
                 return true;
             }
-            RaycastHit hit7;
+            RaycastHit trashHit;
             // Detect anomaly
-            if (Physics.Raycast(rayOrigin, rayDirection, out hit7, pickUp.interactionDistance, pickUp.TrashLayerMask))
+            if (Physics.Raycast(rayOrigin, rayDirection, out trashHit, pickUp.interactionDistance, pickUp.TrashLayerMask))
             {
-                pickUp.SetLastHighlightedObject(hit7.transform.gameObject);
-                pickUp.HighlightObject(hit7.transform.gameObject);
+                pickUp.SetLastHighlightedObject(trashHit.transform.gameObject);
+                pickUp.HighlightObject(trashHit.transform.gameObject);
                 pickUp.SetPrompts(MessagePrompt.Trash);
-                Debug.Log("Trash Object Name: " + hit7.transform.gameObject.name);
+                Debug.Log("Trash Object Name: " + trashHit.transform.gameObject.name);
 
                 return true;
             }
@@ -471,7 +467,6 @@ namespace Borealis
             pickUp.SetPlaceInRange(false);
             pickUp.SetDragObjInRange(false);
             pickUp.SetInRangeToBreak(false);
-            pickUp.SetIsHoldingItemInRange(false);
             pickUp.SetIsHoldingItemInRange(false);
             pickUp.SetGrabObject(null);
             if (pickUp.GetLastDetectedObject() != null)

@@ -150,19 +150,19 @@ namespace Borealis
             }
 
             // Check for GrabObject
-            RaycastHit hit3;
-            if (Physics.Raycast(rayOrigin, rayDirection, out hit3, pickUp.interactionDistance, pickUp.pickUpLayerMask))
+            RaycastHit grabHit;
+            if (Physics.Raycast(rayOrigin, rayDirection, out grabHit, pickUp.interactionDistance, pickUp.pickUpLayerMask))
             {
-                if (hit3.transform.gameObject.HasComponent<GrabObject>())
+                if (grabHit.transform.gameObject.HasComponent<GrabObject>())
                 {
-                    if (hit3.transform.gameObject.HasComponent<ObjectAbilities>())
+                    if (grabHit.transform.gameObject.HasComponent<ObjectAbilities>())
                     {
                         if (inventorySystem.GetCurrentSlotItem() == null)
                         {
-                            ObjectAbilities objAbilityScript = hit3.transform.gameObject.GetComponent<ObjectAbilities>();
+                            ObjectAbilities objAbilityScript = grabHit.transform.gameObject.GetComponent<ObjectAbilities>();
                             if (objAbilityScript.objectTag != "BigBlock")
                             {
-                                GrabObject grabObject = hit3.transform.gameObject.GetComponent<GrabObject>();
+                                GrabObject grabObject = grabHit.transform.gameObject.GetComponent<GrabObject>();
                                 if (pickUp.GetLastDetectedObject() == null) // Equivalent to IsNull
                                 {
                                     pickUp.HighlightObject(grabObject.gameObject);
@@ -188,7 +188,7 @@ namespace Borealis
                     {
                         if (inventorySystem.GetCurrentSlotItem() == null)
                         {
-                            GrabObject grabObject = hit3.transform.gameObject.GetComponent<GrabObject>();
+                            GrabObject grabObject = grabHit.transform.gameObject.GetComponent<GrabObject>();
                             if (pickUp.GetLastDetectedObject() == null && inventorySystem.GetCurrentSlotItem() == null) // Equivalent to IsNull
                             {
                                 pickUp.HighlightObject(grabObject.gameObject);
@@ -210,7 +210,7 @@ namespace Borealis
                         }
                     }
 
-                    if (hit3.transform.gameObject.HasComponent<ObjectAbilities>())
+                    if (grabHit.transform.gameObject.HasComponent<ObjectAbilities>())
                     {
                         if (inventorySystem.GetCurrentSlotItem() != null)
                         {
@@ -229,17 +229,17 @@ namespace Borealis
             }
 
             // Check for ObjectiveEvent
-            RaycastHit hit5;
-            if (Physics.Raycast(rayOrigin, rayDirection, out hit5, pickUp.interactionDistance, pickUp.objectiveLayerMask))
+            RaycastHit objectiveHit;
+            if (Physics.Raycast(rayOrigin, rayDirection, out objectiveHit, pickUp.interactionDistance, pickUp.objectiveLayerMask))
             {
-                if (hit5.transform.gameObject.HasComponent<ObjectiveEvent>())
+                if (objectiveHit.transform.gameObject.HasComponent<ObjectiveEvent>())
                 {
-                    pickUp.SetObjEvent(hit5.transform.gameObject.GetComponent<ObjectiveEvent>());
+                    pickUp.SetObjEvent(objectiveHit.transform.gameObject.GetComponent<ObjectiveEvent>());
 
                     if (pickUp.GetObjEvent().gameObject.name == "Crystal_Right")
                     {
-                        pickUp.SetLastHighlightedObject(hit5.transform.gameObject);
-                        pickUp.HighlightObject(hit5.transform.gameObject);
+                        pickUp.SetLastHighlightedObject(objectiveHit.transform.gameObject);
+                        pickUp.HighlightObject(objectiveHit.transform.gameObject);
 
                         if (Input.GetKeyDown(KeyCode.E))
                         {

@@ -146,8 +146,6 @@ namespace Borealis
                 breakObjectRight.activeSelf = !isMake;
                 if (glassShards != null)
                     glassShards.activeSelf = !isMake;
-                else
-                    glassShards = null;
                 // Without a checkpoint manager instance, this brittle object is not registered.
                 if (CheckpointObjectManager.InstanceObjectManager != null)
                 {
@@ -191,32 +189,32 @@ namespace Borealis
             // the clone names must match exactly, and those objects must carry HideInGlassSphere.
             if (gameObject.name.Contains("Glass_sphere_9"))
             {
-                HideInGlassSphere b = gameObject.GetComponent<HideInGlassSphere>();
+                HideInGlassSphere hideInGlassSphere = gameObject.GetComponent<HideInGlassSphere>();
                 if (isBroken==false)
                 {
-                    b.icon.SetActive(true);
-                    b.hiddenObject.SetActive(false);
-                    b.SetBrokeCheck(false);
+                    hideInGlassSphere.icon.SetActive(true);
+                    hideInGlassSphere.hiddenObject.SetActive(false);
+                    hideInGlassSphere.SetBrokeCheck(false);
                 }
             }
             if (gameObject.name == "Sphere_area3 (clone) (clone)")
             {
-                HideInGlassSphere r = gameObject.GetComponent<HideInGlassSphere>();
+                HideInGlassSphere hideInGlassSphere = gameObject.GetComponent<HideInGlassSphere>();
                 if (isBroken==false)
                 {
-                    r.icon.SetActive(true);
-                    r.hiddenObject.SetActive(false);
-                    r.SetBrokeCheck(false);
+                    hideInGlassSphere.icon.SetActive(true);
+                    hideInGlassSphere.hiddenObject.SetActive(false);
+                    hideInGlassSphere.SetBrokeCheck(false);
                 }
             }
             if (gameObject.name == "Sphere_area3 (clone)")
             {
-                HideInGlassSphere x = gameObject.GetComponent<HideInGlassSphere>();
+                HideInGlassSphere hideInGlassSphere = gameObject.GetComponent<HideInGlassSphere>();
                 if (isBroken==false)
                 {
-                    x.icon.SetActive(true);
-                    x.hiddenObject.SetActive(false);
-                    x.SetBrokeCheck(false);
+                    hideInGlassSphere.icon.SetActive(true);
+                    hideInGlassSphere.hiddenObject.SetActive(false);
+                    hideInGlassSphere.SetBrokeCheck(false);
                 }
             }
             // isBroken is already set at this point, so EnableDecay sees no change. It only
@@ -553,24 +551,23 @@ namespace Borealis
                 // example, offset.y 5 with X at 90 gives (0, 0, -5).
                 Vector3 verticalOffset = new Vector3(0, -1f, 0) * offset.y;
                 Vector3 rotatedVertical = RotateOffsetByEuler(verticalOffset, new Vector3(rotationX, 0, rotationZ));
-                Vector3 rotatedOffset = rotatedVertical;
-                indicator.localPosition = rotatedOffset;
+                indicator.localPosition = rotatedVertical;
                 if (isArrow)
                 {
                     bool CheckAngleGreater(float angle, float threshold) =>
                         (angle > threshold && angle < 360 - threshold) ||
                         (angle < -threshold && angle > -360 + threshold);
 
-                    float rotationXY = rotationX;
-                    float rotationZZ = rotationZ;
+                    float arrowRotationX = rotationX;
+                    float arrowRotationZ = rotationZ;
                     // On an axis tilted more than 89 degrees either way within one turn, the arrow
                     // is flipped 180 degrees. X at 120 gives an arrow X of 300.
                     if (CheckAngleGreater(rotationX, 89f))
-                        rotationXY += 180;
+                        arrowRotationX += 180;
                     if (CheckAngleGreater(rotationZ, 89f))
-                        rotationZZ += 180;
+                        arrowRotationZ += 180;
 
-                    indicator.localRotation = new Vector3(rotationXY, 0, rotationZZ);
+                    indicator.localRotation = new Vector3(arrowRotationX, 0, arrowRotationZ);
                 }
                 else
                 {

@@ -437,25 +437,25 @@ namespace Borealis
                         }
                         particles.SetActive(true);
                         phone.transform.localScale = Vector3.LogErp(downScale, upScale, timePassed / timeZoomOut);
-                        Vector3 rotatef1 = new Vector3(0, 0, -2);
-                        Vector3 rotatef2 = new Vector3(0, 0, 2);
-                        float phasef = 0.1f;
+                        Vector3 rotate1 = new Vector3(0, 0, -2);
+                        Vector3 rotate2 = new Vector3(0, 0, 2);
+                        float phase = 0.1f;
 
-                        if (timePassed < phasef)
+                        if (timePassed < phase)
                         {
-                            float p = timePassed / phasef;
-                            phone.transform.localRotation = Vector3.LogErp(new Vector3(0,0,0), rotatef2, p);
+                            float p = timePassed / phase;
+                            phone.transform.localRotation = Vector3.LogErp(new Vector3(0,0,0), rotate2, p);
 
                         }
-                        else if (timePassed < phasef * 2f)
+                        else if (timePassed < phase * 2f)
                         {
-                            float p = (timePassed - phasef) / phasef;
-                            phone.transform.localRotation = Vector3.LogErp(rotatef2, rotatef1, p);
+                            float p = (timePassed - phase) / phase;
+                            phone.transform.localRotation = Vector3.LogErp(rotate2, rotate1, p);
                         }
                         else
                         {
-                            float p = (timePassed - phasef * 2f) / phasef;
-                            phone.transform.localRotation = Vector3.LogErp(rotatef1, new Vector3(0, 0, 0), p);
+                            float p = (timePassed - phase * 2f) / phase;
+                            phone.transform.localRotation = Vector3.LogErp(rotate1, new Vector3(0, 0, 0), p);
                         }
                         timePassed += Time.deltaTime;
                         if (timePassed >= timeZoomOut)
