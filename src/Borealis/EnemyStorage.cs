@@ -117,16 +117,16 @@ namespace Borealis
 
         public void CheckRatFall(float currentYPos)
         {
-            float hasFell = Math.Abs(currentYPos - originalYPos);
+            float fallDistance = Math.Abs(currentYPos - originalYPos);
             // A fall is a move of more than 10 units from the starting Y, in either direction. The
             // sound plays once, and the flag clears when the rat comes back within range, so it
             // can play again.
-            if (!hasFallen && hasFell > 10)
+            if (!hasFallen && fallDistance > 10)
             {
                 hasFallen = true;
                 audioSource.PlayOneShot(ratFallingSound);
             }
-            else if(hasFallen && hasFell <= 10)
+            else if(hasFallen && fallDistance <= 10)
             {
                 hasFallen = false;
             }

@@ -29,10 +29,10 @@ namespace Borealis
 		protected override void OnEnter()
 		{
 			// Retrieve the player entity
-			var cheeseAndPlayerEntities = GameObject.FindObjectsWithLayerMask(layerMask);
-			if (cheeseAndPlayerEntities != null && cheeseAndPlayerEntities.Length > 0)
+			var playerEntities = GameObject.FindObjectsWithLayerMask(layerMask);
+			if (playerEntities != null && playerEntities.Length > 0)
 			{
-				playerEntity = cheeseAndPlayerEntities[0];
+				playerEntity = playerEntities[0];
 			}
 			else
 			{

@@ -34,10 +34,10 @@ namespace Borealis
 		protected override void OnEnter()
 		{
 			// Retrieve the player entity
-			var cheeseAndPlayerEntities = GameObject.FindObjectsWithLayerMask(15);
-			if (cheeseAndPlayerEntities != null && cheeseAndPlayerEntities.Length > 0)
+			var playerEntities = GameObject.FindObjectsWithLayerMask(15);
+			if (playerEntities != null && playerEntities.Length > 0)
 			{
-				playerEntity = cheeseAndPlayerEntities[0];
+				playerEntity = playerEntities[0];
 			}
 			else
 			{

@@ -67,9 +67,9 @@ namespace Borealis
             Transform playerTransform = playerEntity.GetComponent<Transform>();
 
             Vector3 ratPos = ratTransform.position;
-            Vector3 ratPos2 = playerTransform.position;
+            Vector3 playerPos = playerTransform.position;
 
-            Vector3 dirP = ratPos2 - ratPos;
+            Vector3 dirP = playerPos - ratPos;
             float distanceP = dirP.magnitude;
 
             bool targetFoundP = false;
@@ -94,7 +94,7 @@ namespace Borealis
                 {
                     // 3. Line of sight with Physics.Raycast
                     Vector3 origin = ratPos;
-                    Vector3 rayDirection = (ratPos2 - ratPos).normalized;
+                    Vector3 rayDirection = (playerPos - ratPos).normalized;
 
                     RaycastHit hit = default(RaycastHit);
                     // The player counts as seen only if the first thing the ray hits is the
@@ -178,8 +178,8 @@ namespace Borealis
 
             // Atan2(x, z) gives the yaw in degrees, with 0 pointing along +z.
             float lookAngle = Mathf.Atan2(direction.x, direction.z) * Mathf.Rad2Deg;
-            Vector3 newrotation1 = new Vector3(0.0f, lookAngle, 0.0f);
-            gameobject.GetComponent<Transform>().rotation = newrotation1;
+            Vector3 newRotation = new Vector3(0.0f, lookAngle, 0.0f);
+            gameobject.GetComponent<Transform>().rotation = newRotation;
 
             RatSoundManager.UpdateRatSound(gameobject.InstanceID, distanceToPlayer, dt, gameobject.GetComponent<EnemyStorage>(), "Attack");
             gameobject.GetComponent<EnemyStorage>().audioForFootsteps.AudioUpdate();

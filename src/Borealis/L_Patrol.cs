@@ -66,8 +66,8 @@ namespace Borealis
 				}
 
 				// Stop Gnome movement
-				var NoMovement = gameobject.GetComponent<CharacterController>();
-				NoMovement.Move(Vector3.zero);
+				var controller = gameobject.GetComponent<CharacterController>();
+				controller.Move(Vector3.zero);
 
 				// Move to the next patrol point
 				currentPointIndex += patrolDirection;

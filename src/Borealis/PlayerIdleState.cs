@@ -27,7 +27,6 @@ namespace Borealis
             {
                 Debug.Log("Idle, no particle");
 
-                ParticleSystem walkParticle = walkParticleSystem.GetComponent<ParticleSystem>();
                 particleDelayTimer = 0f;
                 shouldStopParticles = true;
             }

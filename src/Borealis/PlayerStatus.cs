@@ -70,10 +70,10 @@ namespace Borealis
 
         public void PlayerCaughtByEnemy()
         {
-            PortHandleCaughtSequence();
+            HandleCaughtSequence();
         }
 
-        private void PortHandleCaughtSequence()
+        private void HandleCaughtSequence()
         {
             StartDeathSequence();
         }

@@ -86,7 +86,6 @@ namespace Borealis
             // JumpSpeed do not reach the states.
             playerWalkState.MoveSpeed = MoveSpeed;
             playerWalkState.fs = playerFootsteps;
-            playerIdleState.playerAudioManager = playerAudioManager;
             playerWalkState.walkParticleSystem = walkParticles;
 
             // Jump State
@@ -156,8 +155,8 @@ namespace Borealis
         /// </summary>
         public void AddVerticalVelocity(float velocity)
         {
-            PlayerBounceState playerJumpState = stateMachine.GetState<PlayerBounceState>("Bounce");
-            playerJumpState.BounceSpeed = velocity;
+            PlayerBounceState playerBounceState = stateMachine.GetState<PlayerBounceState>("Bounce");
+            playerBounceState.BounceSpeed = velocity;
             stateMachine.ChangeState("Bounce");
         }
 
@@ -167,13 +166,13 @@ namespace Borealis
         /// </summary>
         public void KnockbackPlayer(Vector3 ObjectOrigin, float Force)
         {            
-            PlayerKnockbackState playerK = stateMachine.GetState<PlayerKnockbackState>("Knockback");
-            playerK.Force = Force;
-            playerK.Origin = new Vector3(ObjectOrigin.x, ObjectOrigin.y, ObjectOrigin.z);
+            PlayerKnockbackState playerKnockbackState = stateMachine.GetState<PlayerKnockbackState>("Knockback");
+            playerKnockbackState.Force = Force;
+            playerKnockbackState.Origin = new Vector3(ObjectOrigin.x, ObjectOrigin.y, ObjectOrigin.z);
             
             // Looked up on every call, so the player object needs a PlayerStatus component.
-            playerK.PS = gameObject.GetComponent<PlayerStatus>();            
-            playerK.PlayerPosition = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, gameObject.transform.position.z);
+            playerKnockbackState.PS = gameObject.GetComponent<PlayerStatus>();            
+            playerKnockbackState.PlayerPosition = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, gameObject.transform.position.z);
             
             stateMachine.ChangeState("Knockback");
         }

@@ -62,9 +62,9 @@ namespace Borealis
 
             if (!pauseOn)
             {
-                float _time = EaseInOut(time);
-                Vector3 current = stateForward ? Vector3.Lerp(Point01, Point02, _time)
-                    : Vector3.Lerp(Point02, Point01, _time);
+                float easedTime = EaseInOut(time);
+                Vector3 current = stateForward ? Vector3.Lerp(Point01, Point02, easedTime)
+                    : Vector3.Lerp(Point02, Point01, easedTime);
                 if (VrrSource != null)
                     if (time > 0.9f)
                     {
