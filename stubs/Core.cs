@@ -49,11 +49,7 @@ namespace Borealis
         public Transform transform { get; }
         public override ulong InstanceID => id;
 
-        public GameObject() : this(nextId++)
-        {
-        }
-
-        public GameObject(ulong id) : this(id, true)
+        public GameObject() : this(nextId++, true)
         {
         }
 
